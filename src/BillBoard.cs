@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BillBoard : MonoBehaviour
+{
+    public Vector3 euler;
+
+    void Update()
+    {
+        transform.eulerAngles = euler;
+    }
+}

@@ -1,0 +1,4 @@
+public class Facility : BaseObjectInGame
+{
+    public int buildId;
+}

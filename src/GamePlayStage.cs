@@ -1,0 +1,10 @@
+public class GamePlayStage : GameStageBase
+{
+    protected override void OnEnterStage()
+    {
+    }
+
+    protected override void OnQuitStage()
+    {
+    }
+}

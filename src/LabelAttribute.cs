@@ -1,0 +1,9 @@
+/*
+ * Marker PropertyAttribute for editor field drawing; it holds no data.
+ */
+using UnityEngine;
+ 
+public class LabelAttribute: PropertyAttribute
+{
+
+}

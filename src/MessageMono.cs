@@ -1,0 +1,23 @@
+/*
+ * Persists across scene loads and each frame broadcasts MsgType.Update during Update, then
+ * MsgType.LateUpdate during LateUpdate.
+ */
+using UnityEngine;
+
+public class MessageMono : MonoBehaviour
+{
+	private void Awake()
+	{
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+	}
+
+	private void Update()
+	{
+		MsgSend.Broadcast(MsgType.Update);
+	}
+
+	private void LateUpdate()
+	{
+		MsgSend.Broadcast(MsgType.LateUpdate);
+	}
+}

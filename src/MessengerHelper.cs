@@ -1,0 +1,16 @@
+/*
+ * Marks its GameObject to persist across scene loads when it wakes.
+ */
+using UnityEngine;
+
+public sealed class MessengerHelper : MonoBehaviour
+{
+	private void Awake()
+	{
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+	}
+
+	public void OnLevelWasLoaded()
+	{
+	}
+}

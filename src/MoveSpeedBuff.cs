@@ -1,0 +1,7 @@
+/// <summary>
+/// 表示buff 为增加移动速度
+/// </summary>
+public class MoveSpeedBuff
+{
+    
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ResEffectTest : MonoBehaviour
+{
+    public Transform root;
+    public Transform target;
+    public int resId = 101;
+
+    private void Start()
+    {
+        root.up = root.position.normalized;
+        target.up = target.position.normalized;
+
+        Singleton<ResEffectMonoMgr>.instance.Initialize();
+    }
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            ResEffectItem obj = Singleton<ResEffectMonoMgr>.instance.CreateEffectMono2Cast(resId, root.position, root.rotation, target.position);
+            obj.PlayCast(target.position);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TaskController : MonoBehaviour
+{
+    private void Update()
+    {
+        TaskMgr.instance.Update();
+    }
+}
