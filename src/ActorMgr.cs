@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GarvaNia;
 
 
 public class ActorMgr : Singleton<ActorMgr>

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// 自动制作饮料的工厂
 /// </summary>
-public class AutoFoodFactory : Facility, IFoodFacility
+public class AutoFoodFactory : Facility, IFoodFacility, IUpgrade
 {
     public float triggerInterval = 0.3f;
     public float productInterval = 1f;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
-public class BBQ : Facility, IFillRawMatFoodFacility
+public class BBQ : Facility, IFillRawMatFoodFacility, IUpgrade
 {
     [Header("堆放单个原材料所需时间")]
     public float triggerInterval = 0.3f;

@@ -211,7 +211,7 @@ public class DiningTable : BaseObjectInGame, IFacility
 
         customers.Clear();
 
-        Singleton<SfxMgr>.instance.CreateSfx(3, transform.position + sfxOffset);
+        Singleton<SfxMgr>.instance.CreateSfx(3, transform.position + sfxOffset, Quaternion.identity);
     }
 
     private bool haveCoin;

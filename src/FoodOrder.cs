@@ -120,7 +120,7 @@ public class FoodOrder
             });
         }
 
-        status = FoodOrderStatus.Ready;
+        status = FoodOrderStatus.Placing;
     }
 
     public void Run()

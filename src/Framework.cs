@@ -127,6 +127,7 @@ public class Framework : MonoBehaviour
         MsgSend.Broadcast(MsgType.Update);
         TaskMgr.instance.Update();
         SfxMgr.instance.Update();
+        PlayerDataManager.instance.Update(Time.deltaTime, Time.unscaledDeltaTime);
         m_Timer += Time.deltaTime;
         if (m_Timer > 1)
         {

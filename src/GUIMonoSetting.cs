@@ -1,4 +1,3 @@
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityButton;
 using UnityEngine;
 using UnityEngine.UI;
 public class GUIMonoSetting : MonoBehaviour

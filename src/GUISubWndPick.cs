@@ -1,4 +1,3 @@
-using GameHelper;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,6 +39,7 @@ public class GUISubWndPick : UISubBase<GUISubMonoPick>
             m_Items[index].Refresh(pair.Key, pair.Value.Count);
             index++;
         }
+        for (; index < m_Items.Count; index++) m_Items[index].Hide();
 
         wnd.layout?.ReLayout();
     }

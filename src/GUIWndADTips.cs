@@ -1,4 +1,3 @@
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityCanvas;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

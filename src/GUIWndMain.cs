@@ -1,4 +1,3 @@
-using GameHelper;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -40,7 +40,7 @@ public class GUIWndSetting : UIBase<GUIMonoSetting, GUIWndSetting>
 
     private void OnPrivacySettingBtnClick(PointerEventData obj)
     {
-        Singeton<LGPersonalPrivacySettingService>.Instance.OpenPersonalPrivacySettingsWindow();
+        Singleton<LGPersonalPrivacySettingService>.instance.OpenPersonalPrivacySettingsWindow();
     }
 
     private void OnIdentifyBtnClick(PointerEventData obj)

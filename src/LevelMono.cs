@@ -241,12 +241,12 @@ public class LevelMono : MonoBehaviour {
         // 跳转至下一关卡
         if (unlockNextLevel)
         {
-            unlockNextLevel.Initialize();
             int currentLevel = PlayerDataManager.instance.PlayerData.currentLevelData.id;
             if (RefData.LevelTable.ContainsKey(currentLevel)) {
                 RefData.Level currentLevelRef = RefData.LevelTable.LevelsByKey(currentLevel);
                 unlockNextLevel.needCoins = currentLevelRef.Price;
             }
+            unlockNextLevel.Initialize();
             int instanceId = unlockNextLevel.instanceId;
             if (nodeMap.ContainsKey(instanceId))
             {

@@ -77,7 +77,7 @@ public class PlayerController : MonoBehaviour, IPicker
         {
             RefData.Actor actor = RefData.ActorTable.ActorsByKey(1001);
             var tempLv = resultLv - 1;
-            m_MoveSpeed = actor.MoveSpeed / 100f + (resultLv == 0 ? 0 : (actor.SpeedUp(tempLv) / 100f));
+            m_MoveSpeed = orgSpeed = actor.MoveSpeed / 100f + (resultLv == 0 ? 0 : (actor.SpeedUp(tempLv) / 100f));
             pick.maxCount = actor.Capacity + (resultLv == 0 ? 0 : actor.CapacityAdd(tempLv));
         }
     }

@@ -24,7 +24,7 @@ public static class PlayerDataReaderExtension
         return Read7BitEncodedInt32(dataRowBytes, ref startIndex);
     }
 
-    public static int ReadInt32Normal(byte[] dataRowBytes, ref int startIndex)
+    public static int ReadInt32Normal(this byte[] dataRowBytes, ref int startIndex)
     {
         int value = Utility.Converter.GetInt32(dataRowBytes, startIndex);
         startIndex += 4;

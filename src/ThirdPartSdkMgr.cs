@@ -23,11 +23,11 @@ public class ThirdPartSdkMgr
         dic.Add("rit_id", 0);
         EReport("ohayoo_game_button_click", dic);
         DictionaryPool<string, object>.Release(dic);
-        Singeton<Demo_RewardVideoAd>.Instance.ShowRewardAd(watchSuc);
+        Singleton<Demo_RewardVideoAd>.instance.ShowRewardAd(watchSuc);
     }
 
     public static void LoadAd()
     {
-        Singeton<Demo_RewardVideoAd>.Instance.Load();
+        Singleton<Demo_RewardVideoAd>.instance.Load();
     }
 }

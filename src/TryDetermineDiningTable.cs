@@ -1,7 +1,6 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// 确定餐位

@@ -100,7 +100,7 @@ public class UnlockNextLevel : BaseObjectInGame
 			UIBase<GUIMonoCangratulation, GUIWndCangratulation>.instance.HideWnd();
 		}
 
-		Singleton<SfxMgr>.instance.CreateSfx(SFXType.NextLevel, transform);
+		Singleton<SfxMgr>.instance.CreateSfx(SfxType.NextLevel, transform);
 
 		Singleton<AudioMgr>.instance.PlaySound(AudioClipName.Gift);
 	}

@@ -185,7 +185,7 @@ public class UnlockTrigger : BaseObjectInGame
 					nextLevelTrigger.Show();
 				}
 
-				Singleton<SfxMgr>.instance.CreateSfx(SFXType.Unlock, unlockObj.transform);
+				Singleton<SfxMgr>.instance.CreateSfx(SfxType.Unlock, unlockObj.transform);
 			}
 
 			if(m_UITips != null)

@@ -86,7 +86,7 @@ public class UpgradePlayerTrigger : MonoBehaviour
 		UGUICommon.setLabelTextPro(m_LvLabel, maxLv ? "Max" : "Lv" + lv);
 		UGUICommon.setLabelTextPro(m_ProgressLabel, cost);
 
-		Singleton<SfxMgr>.instance.CreateSfx(SFXType.Unlock, MonoSingleton<GameGlobal>.instance.player.transform);
+		Singleton<SfxMgr>.instance.CreateSfx(SfxType.Unlock, MonoSingleton<GameGlobal>.instance.player.transform);
 	}
 
 	void OnTriggerEnter(Collider other)

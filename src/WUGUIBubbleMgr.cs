@@ -1,4 +1,3 @@
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityInteractable;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -3,7 +3,7 @@ using ByteDance.Union;
 
 namespace ByteDance.Union
 {
-    public class Demo_RewardVideoAd : Singeton<Demo_RewardVideoAd>
+    public class Demo_RewardVideoAd : Singleton<Demo_RewardVideoAd>
     {
         const string TAG = "-RewardVideoAd-";
 
