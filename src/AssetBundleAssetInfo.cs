@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class AssetBundleAssetInfo
+{
+    public string assetbundleName;
+    public string assetName;
+}

@@ -1,0 +1,6 @@
+using System;
+
+public static class EventInfoRecorder
+{
+    public static DateTime enterLevelTime;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 订单状态
+/// </summary>
+public enum FoodOrderStatus
+{
+    Placing,
+    Running,
+    Completed,
+}

@@ -1,0 +1,5 @@
+public enum GameObjectType
+{
+    Actor,
+    FoodFacility,
+}

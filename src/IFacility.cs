@@ -1,0 +1,6 @@
+public interface IFacility
+{
+    void Initialize();
+
+    void Enable();
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public interface IFoodFacility
+{
+    int buildInstanceId { get; }
+
+    int genFoodId { get; }
+
+    int productedFoodCount { get; }
+
+    int[] foodsOfProducible { get; }
+
+    bool TryTakeOutFood(out GameItem item);
+
+    Vector3 GetTakeFoodPoint();
+}

@@ -1,0 +1,8 @@
+public interface IGuideDealer
+{
+    RefData.GuideToolType guideType { get; }
+
+    void Enter(int guideId);
+
+    void Exit();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ILogger
+{
+    void Log(string message, string stackTrace, LogType type);
+}

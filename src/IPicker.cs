@@ -1,0 +1,6 @@
+public interface IPicker
+{
+    bool AlreadyFull();
+
+    void Discard();
+}

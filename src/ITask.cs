@@ -1,0 +1,6 @@
+public interface ITask
+{
+    bool Condition();
+
+    void Excute();
+}

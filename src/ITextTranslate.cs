@@ -1,0 +1,6 @@
+public interface ITextTranslate
+{
+    int id { get; }
+
+    void Translate();
+}

@@ -1,0 +1,8 @@
+public interface IUIWndBase
+{
+    UILayer uiLayer { get; }
+
+    void UIMgrShow();
+
+    void UIMgrHide();
+}

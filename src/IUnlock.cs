@@ -1,0 +1,4 @@
+public interface IUnlock
+{
+    void Unlock();
+}

@@ -1,0 +1,4 @@
+public interface IUpgrade
+{
+    void ApplyUpgrade(int level);
+}
