@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public interface IFoodFacility
+public interface IFoodFacility : IFacility
 {
     int buildInstanceId { get; }
 
