@@ -62,7 +62,7 @@ namespace UnityEngine
                 bool building = Engine.buildingAssets;
                 Engine.buildingAssets = true;
                 if (type == typeof(GameObject) || type == typeof(Object)) o = new GameObject(name);
-                else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) o = new GameObject(name).AddComponent(type);
+                else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) o = type == typeof(Transform) ? new GameObject(name).transform : new GameObject(name).AddComponent(type);
                 else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) o = ScriptableObject.CreateInstance(type);
                 else if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material) || type == typeof(Font) || type == typeof(Mesh)) o = (Object)Activator.CreateInstance(type);
                 Engine.buildingAssets = building;
