@@ -76,8 +76,9 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 				string text = allDependencies[i];
 				if (!m_AssetBundleCache.ContainsKey(text))
 				{
-					// Recurses into each dependency not yet cached, asking the manifest again for
-					// each one.
+					// Opens and caches each dependency not yet cached, then recurses into it, asking
+					// the manifest again for each one.
+					m_AssetBundleCache.Add(text, AssetBundle.LoadFromFile(PathUtils.ABRootDir + text));
 					LoadDependencies(text);
 				}
 			}

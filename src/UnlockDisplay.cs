@@ -40,7 +40,7 @@ public class UnlockDisplay
         float fraction = timer / displayParams.costDuration;
         localPos.x = Mathf.Lerp(0, endPosX, fraction);
         localPos.z = Mathf.Lerp(0, endPosZ, fraction);
-        float targetPosY = displayParams.yCurve.Evaluate(fraction);
+        float targetPosY = endPosY + displayParams.yCurve.Evaluate(fraction);
         localPos.y = Mathf.Lerp(0, targetPosY, fraction);
 
         Vector3 position = referenceL2W.MultiplyPoint3x4(localPos);
