@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources, TextAsset and AssetBundle: registered assets, text files from a folder, else blank placeholder assets.
+// Stand-in for UnityEngine.Resources, TextAsset and AssetBundle: registered assets, text files from a folder, else blank placeholder assets; asset bundles read from folders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,16 +73,36 @@ namespace UnityEngine
         }
     }
 
+    // A bundle is a folder read when opened: each file is a text asset named by the file name; the file
+    // "AssetBundleManifest" is the manifest, JSON mapping each bundle name to its dependencies.
     public class AssetBundle : Object
     {
-        public static AssetBundle LoadFromFile(string path) => null;
-        public T LoadAsset<T>(string name) where T : Object => null;
+        readonly Dictionary<string, byte[]> m_Assets = new Dictionary<string, byte[]>();
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (!Directory.Exists(path)) return null;
+            var bundle = new AssetBundle { name = Path.GetFileName(path) };
+            foreach (var file in Directory.GetFiles(path)) bundle.m_Assets[Path.GetFileName(file)] = File.ReadAllBytes(file);
+            return bundle;
+        }
+
+        public T LoadAsset<T>(string name) where T : Object
+        {
+            if (!m_Assets.TryGetValue(name, out var data)) return null;
+            if (typeof(T) == typeof(AssetBundleManifest))
+                return (T)(Object)new AssetBundleManifest { m_Dependencies = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string[]>>(data) };
+            return typeof(T).IsAssignableFrom(typeof(TextAsset)) ? (T)(Object)new TextAsset(data) { name = name } : null;
+        }
+
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public class AssetBundleManifest : Object
     {
-        public string[] GetAllAssetBundles() => new string[0];
-        public string[] GetAllDependencies(string assetBundleName) => new string[0];
+        internal Dictionary<string, string[]> m_Dependencies = new Dictionary<string, string[]>();
+
+        public string[] GetAllAssetBundles() => new List<string>(m_Dependencies.Keys).ToArray();
+        public string[] GetAllDependencies(string assetBundleName) => m_Dependencies.TryGetValue(assetBundleName, out var d) ? d : new string[0];
     }
 }
