@@ -12,7 +12,7 @@ public class ActorPorter : ActorBase, IPicker, IUnlock, IUpgrade
     public void Unlock()
     {
         Initialize();
-        m_Tree.EnableBehavior();
+        Enable();
     }
 
     public override void Initialize()

@@ -17,7 +17,7 @@ public class ActorWaiter : ActorBase, IPicker, IUnlock, IUpgrade
         Initialize();
         
         //  启动行为树
-        m_Tree.EnableBehavior();
+        Enable();
     }
 
     public override void Initialize()
