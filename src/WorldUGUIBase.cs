@@ -72,6 +72,7 @@ public abstract class WorldUGUIBase : MonoBehaviour
 
     public virtual void Show()
     {
+        recycleTimer = 0;
         OnShow();
         gameObject.SetActive(true);
     }
