@@ -180,6 +180,9 @@ public static class Scene
         bbq.rawMatPile = Pile(bbq.rawMatListener.transform, 2);
         bbq.productPile = Pile(bbq.productsListener.transform, 2);
         bbq.bbqPile = Pile(Point(bbq.transform, "Grill", 0, 0), 3);
+        var cook = Place<ActorBBqBoy>(bbq.transform, "Cook", 0, 1.5f);
+        cook.motor = cook.gameObject.AddComponent<AnimationMotor>();
+        Set(bbq, "bbqBoy", cook);
 
         // The juice machine: building 301, makes juice (item 3) by itself.
         var juice = Place<AutoFoodFactory>(root, "JuiceMachine", 6, 6);
