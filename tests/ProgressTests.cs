@@ -1,0 +1,271 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ProgressTests
+{
+    [Fact]
+    public void PorterTakesRawMeatAtTheCartAndFillsTheBbq()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(70);
+        Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
+        var cart = TestGame.Level.foodProvider.targetPile;
+        var bbq = TestGame.Level.bbqs[0];
+        var porter = TestGame.Find("Porter").GetComponent<ActorPorter>();
+        var tree = porter.GetComponent<BehaviorTree>();
+        Assert.True(TestGame.RunUntil(() => cart.currentNum == 4, 20));
+        Assert.Equal(TaskStatus.Success, Tick(tree, Move("foodProvidePoint")));
+        Assert.Equal(TaskStatus.Failure, Tick(tree, new TakeRawMat()));
+        Assert.Equal((3, 1), (porter.pick.currentNum, cart.currentNum));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new HaveFacilityNeedFillRawMat { fillPoint = Var("FillPoint") }));
+        Assert.Equal(TaskStatus.Success, Tick(tree, Move("FillPoint")));
+        Assert.Equal(TaskStatus.Failure, Tick(tree, new TakeOutRawMat()));
+        Assert.Equal((0, 3), (porter.pick.currentNum, bbq.rawMatPile.currentNum + bbq.bbqPile.currentNum));
+        Assert.True(Vector3.Distance(bbq.transform.position, porter.transform.position) < 0.5f);
+    }
+
+    [Fact]
+    public void WaiterCarriesTheMostNeededFoodToTheTableAndCompletesItsOrder()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(70);
+        Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
+        FeedBbq();
+        Tick(Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>(), new OrderFood());
+        var order = FoodOrderMgr.instance.GetFoodOrders().Single();
+        var wanted = new List<ItemCountInfo>();
+        order.GetRestOrder(wanted);
+        var waiter = TestGame.Find("Waiter").GetComponent<ActorWaiter>();
+        var tree = waiter.GetComponent<BehaviorTree>();
+        Assert.Equal(TaskStatus.Success, Tick(tree, new HaveFoodOrder()));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new TryDetermineFoodFacility { takeFoodPoint = Var("FoodPoint") }));
+        Assert.Equal(TaskStatus.Success, Tick(tree, Move("FoodPoint")));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new TakeFood()));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new IsFoodEnough()));
+        Assert.Equal(2, waiter.GetSpecifyFoodCount(wanted.Single().itemId));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new HaveFoodToSend()));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new TryDetermineDiningTable { tableTransform = Var("TablePoint") }));
+        Assert.Equal(TaskStatus.Success, Tick(tree, Move("TablePoint")));
+        Assert.Equal(TaskStatus.Failure, Tick(tree, new TakeOutFood()));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new CheckOrderSpecifyFoodCompleted()));
+        Assert.Equal(TaskStatus.Success, Tick(tree, new DiscardFood()));
+        Assert.Equal((FoodOrderStatus.Completed, 0), (order.status, waiter.pick.currentNum));
+        Assert.Equal(1, TestGame.Find("DiningTable1/Plate/Stack0").childCount);
+    }
+
+    [Fact]
+    public void BbqCookSpeaksEveryFewSecondsOneTextWhileGrillingAnotherWhileIdle()
+    {
+        TestGame.Start();
+        Unlock("UnlockBBQ");
+        var bbq = TestGame.Level.bbqs[0];
+        TestGame.Run(2.9f);
+        Assert.Null(Object.FindObjectOfType<WUGUIWordTips>());
+        TestGame.Run(0.2f);
+        var bubble = Object.FindObjectOfType<WUGUIWordTips>();
+        Assert.Equal((TestGame.Find("BBQ/Cook"), "没活干了,摸鱼!摸鱼!"), (bubble.target, bubble.text.content));
+        FeedBbq();
+        Assert.True(TestGame.RunUntil(() => bubble.text.content == "我烤!我烤!我烤烤烤!", 3.1f));
+        Assert.True(bubble.gameObject.activeSelf && bbq.bbqPile.currentNum > 0);
+        Assert.True(TestGame.RunUntil(() => bubble.text.content == "没活干了,摸鱼!摸鱼!", 9));
+        Assert.True(bubble.gameObject.activeSelf && bbq.bbqPile.currentNum == 0);
+    }
+
+    [Fact]
+    public void UnlockingBringsItsObjectsAliveAndARestartShowsExactlyTheSavedUnlocks()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(100);
+        Assert.False(FoodUnlockData.instance.IsFoodUnlock(2));
+        Unlock("UnlockBBQ");
+        Assert.True(TestGame.Find("BBQ").gameObject.activeSelf && FoodUnlockData.instance.IsFoodUnlock(2));
+        Assert.Equal("10", Label(TestGame.Find("UnlockTriggers/UnlockTable1"), "Progress"));
+        Unlock("UnlockTable1");
+        Assert.Equal(4, Object.FindObjectOfType<ActorCustomer>().diningTableId);
+        Assert.Equal(4, FoodOrderMgr.instance.GetFoodOrders().Single().diningTableInstanceId);
+        Assert.Equal("50", Label(TestGame.Find("UnlockTriggers/UnlockWorker"), "Progress"));
+        Framework.instance.SendMessage("OnApplicationPause", true);
+        TestGame.Start(TestGame.SavePath);
+        var shown = new[] { "BBQ", "DiningTable1", "Waiter", "Porter", "UnlockTriggers/UnlockBBQ", "UnlockTriggers/UnlockTable1", "UnlockTriggers/UnlockWorker" }
+            .Select(path => TestGame.Find(path).gameObject.activeSelf);
+        Assert.Equal(new[] { true, true, false, false, false, false, true }, shown);
+        Assert.True(FoodUnlockData.instance.IsFoodUnlock(2));
+        Unlock("UnlockWorker");
+        Assert.True(TestGame.Find("Waiter").GetComponent<BehaviorTree>().isRunning && TestGame.Find("Porter").GetComponent<BehaviorTree>().isRunning);
+    }
+
+    [Fact]
+    public void UpgradingTheBbqRaisesItsLevelCapacityAndSpeedUpToMax()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(1000);
+        var up = TestGame.Find("UpgradeBBQ");
+        var bbq = TestGame.Level.bbqs[0];
+        var row = RefData.BuildingTable.BuildingsByKey(bbq.buildId);
+        Unlock("UnlockBBQ");
+        Assert.False(up.gameObject.activeSelf);
+        Unlock("UnlockTable1");
+        Assert.Equal(("Lv0", "50"), (Label(up, "m_LvLabel"), Label(up, "Progress")));
+        for (int lv = 1; lv <= row.CostLength; lv++)
+        {
+            int coins = TestGame.Data.coins;
+            TestGame.Stand(up, 3);
+            Assert.Equal((row.Cost(lv - 1), lv), (coins - TestGame.Data.coins, TestGame.Data.currentLevelData.GetFacilityData(bbq.instanceId).lv));
+            Assert.Equal((row.Capacity + row.CapacityAdd(lv - 1), (row.MoveSpeed - row.SpeedUp(lv - 1)) / 1000f), (bbq.rawMatPile.limit, bbq.productInterval));
+            Assert.Equal(lv < row.CostLength ? "Lv" + lv : "Max", Label(up, "m_LvLabel"));
+        }
+        TestGame.Stand(up, 3);
+        Assert.Equal(1000 - 20 - 300, TestGame.Data.coins);
+    }
+
+    [Fact]
+    public void UpgradingThePlayerRaisesItsLevelSpeedAndCapacityAndTheSpeedOutlastsTheAdBuff()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(1000);
+        Unlock("UnlockBBQ", "UnlockTable1");
+        var up = TestGame.Find("UpgradePlayer");
+        var row = RefData.ActorTable.ActorsByKey(1001);
+        Assert.Equal(row.MoveSpeed / 100f, WalkSpeed(), 3);
+        TestGame.Stand(up, 3);
+        Assert.Equal((980 - row.Cost(0), 1, "Lv1"), (TestGame.Data.coins, TestGame.Data.lv, Label(up, "m_LvLabel")));
+        Assert.Equal(row.Capacity + row.CapacityAdd(0), TestGame.Player.pick.maxCount);
+        float speed = (row.MoveSpeed + row.SpeedUp(0)) / 100f;
+        Assert.Equal(speed, WalkSpeed(), 3);
+        TestGame.Player.AddMoveSpeedBuff();
+        Assert.Equal(speed + TestGame.Player.buffSpeedUp, WalkSpeed(), 3);
+        Assert.True(TestGame.RunUntil(() => !GUIWndMain.instance.wnd.buffGo.activeSelf, TestGame.Player.buffDuration + 1));
+        Assert.Equal(speed, WalkSpeed(), 3);
+    }
+
+    [Fact]
+    public void PayingTheLevelPriceCongratulatesDrivesOffAndEntersLevelTwo()
+    {
+        TestGame.Start();
+        var next = TestGame.Find("NextLevel");
+        int price = RefData.LevelTable.LevelsByKey(1).Price;
+        Assert.Equal(price.ToString(), Label(next, "Progress"));
+        TestGame.SetCoins(price - 1);
+        Assert.DoesNotContain(next.position + Vector3.up, Pointers());
+        TestGame.SetCoins(price);
+        TestGame.Run(0.1f);
+        Assert.Equal("可以过关了", GUIWndGuideTips.instance.wnd.desLabel.text);
+        Assert.Contains(next.position + Vector3.up, Pointers());
+        Assert.True(Vector3.Angle(GameGlobal.instance.guideArrows.transform.forward, next.position - TestGame.Player.transform.position) < 1);
+        TestGame.Stand(next, 3, () => GUIWndCangratulation.instance.isShow);
+        Assert.Equal(0, TestGame.Data.coins);
+        var level1 = TestGame.Level;
+        Assert.True(TestGame.RunUntil(() => !TestGame.Player.gameObject.activeSelf, 5));
+        Assert.True(Vector3.Distance(level1.car.boardingLocation, TestGame.Player.transform.position) < 0.2f && !GUIWndCangratulation.instance.isShow);
+        Assert.True(TestGame.RunUntil(() => TestGame.Level != level1, 10));
+        Assert.Equal(("Level2(Clone)", 2, "20"), (TestGame.Level.name, TestGame.Data.currentLevel, GUIWndMain.instance.wnd.coinLabel.text));
+        Framework.instance.SendMessage("OnApplicationPause", true);
+        TestGame.Start(TestGame.SavePath);
+        Assert.Equal(("Level2(Clone)", 2), (TestGame.Level.name, TestGame.Data.currentLevel));
+    }
+
+    [Fact]
+    public void TutorialLeadsStepByStepAndOnceCompletedIsSavedAndNotRestarted()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(100);
+        Assert.True(GUIWndGuideTips.instance.isShow);
+        GuideStep(1);
+        TestGame.RunUntil(() => TestGame.Level.foodProvider.targetPile.currentNum >= 2, 20);
+        TestGame.Stand(TestGame.Find("FoodProvider/TakePile"), 1);
+        GuideStep(2);
+        Unlock("UnlockBBQ");
+        GuideStep(3);
+        var bbq = TestGame.Level.bbqs[0];
+        TestGame.Stand(bbq.rawMatListener, 1);
+        GuideStep(4);
+        TestGame.RunUntil(() => bbq.productPile.currentNum > 0, 10);
+        TestGame.Stand(bbq.productsListener, 0.5f);
+        GuideStep(5);
+        Unlock("UnlockTable1");
+        GuideStep(6);
+        var customer = Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>();
+        Tick(customer, new OrderFood());
+        TestGame.Stand(TestGame.Level.diningTables[0], 1);
+        GuideStep(7);
+        Tick(customer, new EatFood { eatDuration = 1 });
+        GuideStep(8);
+        TestGame.Stand(TestGame.Level.diningTables[0], 0.5f);
+        Assert.Equal((0, false), (TestGame.Data.guide.currentGuideStep, GUIWndGuideTips.instance.isShow));
+        Framework.instance.SendMessage("OnApplicationPause", true);
+        TestGame.Start(TestGame.SavePath);
+        Assert.Equal((0, false, false), (TestGame.Data.guide.currentGuideStep, GUIWndGuideTips.instance.isShow, GameGlobal.instance.guideArrows.gameObject.activeSelf));
+        Assert.Empty(Pointers());
+    }
+
+    // The tips show the step's text; a pointer step also points and aims the arrows at its object.
+    static void GuideStep(int id)
+    {
+        var guide = RefData.GuideTable.GuidesByKey(id);
+        bool pointer = guide.GuideToolType == RefData.GuideToolType.Pointer;
+        Assert.Equal(guide.GuideVoice, GUIWndGuideTips.instance.wnd.desLabel.text);
+        Assert.Equal(pointer ? new[] { TestGame.Find(guide.GuideStepParameters(0)).position + Vector3.up } : new Vector3[0], Pointers());
+        Assert.Equal(pointer, GameGlobal.instance.guideArrows.gameObject.activeSelf);
+    }
+
+    static Vector3[] Pointers() => ((Dictionary<int, Transform>)typeof(GuidePointerMgr).GetField("usedMap", BindingFlags.NonPublic | BindingFlags.Instance)
+        .GetValue(GuidePointerMgr.instance)).Values.Select(p => p.position).ToArray();
+
+    // Drags the joystick up for a second; the player moves at its speed each physics step.
+    static float WalkSpeed()
+    {
+        var joystick = TestGame.Player.m_Joystick;
+        var start = TestGame.Player.transform.position;
+        ((IBeginDragHandler)joystick).OnBeginDrag(new PointerEventData(null));
+        ((IDragHandler)joystick).OnDrag(new PointerEventData(null) { position = Vector2.up });
+        TestGame.Run(1);
+        ((IEndDragHandler)joystick).OnEndDrag(new PointerEventData(null));
+        return Vector3.Distance(start, TestGame.Player.transform.position) / (30 * Time.fixedDeltaTime);
+    }
+
+    static string Label(Transform trigger, string name) => trigger.Find(name).GetComponent<TextMeshPro>().text;
+
+    static SharedVector3 Var(string name) => new SharedVector3 { Name = name };
+
+    static MoveTowards2D Move(string to) => new MoveTowards2D { speed = new SharedFloat { Name = "MoveSpeed" }, targetPosition = Var(to) };
+
+    // Runs one task as a tree would: start, one update a frame while it runs, end.
+    static TaskStatus Tick(Behavior tree, Task task, float seconds = 20)
+    {
+        tree.AddTask(task);
+        task.OnStart();
+        var status = TaskStatus.Running;
+        for (int i = (int)(seconds / TestGame.Frame); i > 0 && status == TaskStatus.Running; i--)
+        {
+            Engine.Step(TestGame.Frame);
+            status = task.OnUpdate();
+        }
+        task.OnEnd();
+        return status;
+    }
+
+    // The player takes the cart's four raw meats and puts them on the BBQ.
+    static void FeedBbq()
+    {
+        TestGame.RunUntil(() => TestGame.Level.foodProvider.targetPile.currentNum == 4, 20);
+        TestGame.Stand(TestGame.Find("FoodProvider/TakePile"), 1);
+        TestGame.Stand(TestGame.Level.bbqs[0].rawMatListener, 1.5f);
+    }
+
+    static void Unlock(params string[] names)
+    {
+        foreach (var name in names)
+        {
+            var trigger = TestGame.Find("UnlockTriggers/" + name);
+            TestGame.Stand(trigger, 10, () => !trigger.gameObject.activeSelf);
+        }
+    }
+}
