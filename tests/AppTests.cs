@@ -10,17 +10,6 @@ public class AppTests
 
     static void Click(GameObject button) => button.GetComponent<EventTriggerListener>().OnPointerClick(new PointerEventData(null));
 
-    static float Walk(float seconds)
-    {
-        var stick = Joystick.instance;
-        var start = TestGame.Player.transform.position;
-        ((IBeginDragHandler)stick).OnBeginDrag(new PointerEventData(null) { position = Vector2.zero });
-        ((IDragHandler)stick).OnDrag(new PointerEventData(null) { position = new Vector2(100, 0) });
-        TestGame.Run(seconds);
-        ((IEndDragHandler)stick).OnEndDrag(new PointerEventData(null));
-        return Vector3.Distance(start, TestGame.Player.transform.position);
-    }
-
     static void StandUntil(Component trigger, Func<bool> done)
     {
         TestGame.Stand(trigger, 30, done);
@@ -56,7 +45,7 @@ public class AppTests
         TestGame.Start(TestGame.SavePath);
         Assert.StartsWith("Level2", TestGame.Level.name);
         Assert.Equal("77", GUIWndMain.instance.wnd.coinLabel.text);
-        Assert.Equal(5.5f, Walk(1), 2);
+        Assert.Equal(5.5f, TestGame.Walk(1), 2);
         Assert.Equal(0, TestGame.Data.guide.currentGuideStep);
         var level1 = TestGame.Data.levelMap[1];
         Assert.Equal(new[] { 11, 12, 20 }, level1.unlockedTriggerMap);
@@ -164,18 +153,18 @@ public class AppTests
         trigger.SendMessage("OnTriggerEnter", Scene.PlayerCollider);
         Click(ad.wnd.watchBtn.gameObject);
         Assert.True(!ad.isShow && main.isShow && !trigger.gameObject.activeSelf);
-        Assert.Equal(7f, Walk(1), 2);
+        Assert.Equal(7f, TestGame.Walk(1), 2);
         Assert.True(main.wnd.buffGo.activeSelf);
         Assert.StartsWith("01:5", main.wnd.buffDurationLabel.text);
 
         TestGame.Run(120);
         Assert.False(main.wnd.buffGo.activeSelf);
-        Assert.Equal(5f, Walk(1), 2);
+        Assert.Equal(5f, TestGame.Walk(1), 2);
 
         Assert.True(trigger.gameObject.activeSelf);
         trigger.SendMessage("OnTriggerEnter", Scene.PlayerCollider);
         Click(ad.wnd.cancleBtn.gameObject);
         Assert.True(!ad.isShow && main.isShow && trigger.gameObject.activeSelf);
-        Assert.Equal(5f, Walk(1), 2);
+        Assert.Equal(5f, TestGame.Walk(1), 2);
     }
 }

@@ -132,9 +132,9 @@ public class LoopTests
         Assert.True(order.IsNeed(Skewer) || order.IsNeed(Juice));
         Assert.Empty(OrderUis());
 
-        Assert.Equal(TaskStatus.Success, RunTask(customer, MoveTo("SeatPoint")));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, MoveTo("SeatPoint")));
         Assert.True(Vector3.Distance(Table.seats[0].position, customer.transform.position) < 0.3f);
-        Assert.Equal(TaskStatus.Success, RunTask(customer, new OrderFood()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new OrderFood()));
         Assert.Equal(FoodOrderStatus.Running, order.status);
         Assert.Equal(new[] { "1" }, OrderRows());
     }
@@ -166,17 +166,17 @@ public class LoopTests
     {
         TestGame.Start();
         var customer = Serve();
-        Assert.Equal(TaskStatus.Success, RunTask(customer, new HaveFoodToEat()));
-        Assert.Equal(TaskStatus.Failure, RunTask(customer, Completed()));
-        Assert.Equal(TaskStatus.Success, RunTask(customer, new EatFood { eatDuration = 1f }));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new HaveFoodToEat()));
+        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(customer, Completed()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new EatFood { eatDuration = 1f }));
         Assert.Equal(0, Plate().currentNum);
         Assert.Equal(RefData.GeneralTable.Instance.CoinGainNum(0).Value.ItemNum, Coins().Count(c => c.gameObject.activeSelf));
-        Assert.Equal(TaskStatus.Failure, RunTask(customer, new HaveFoodToEat()));
-        Assert.Equal(TaskStatus.Success, RunTask(customer, Completed()));
-        Assert.Equal(TaskStatus.Success, RunTask(customer, MoveTo("BornPoint")));
+        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(customer, new HaveFoodToEat()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, Completed()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, MoveTo("BornPoint")));
         Assert.True(Vector3.Distance(L.customerBornPoint, customer.transform.position) < 1.3f);
         var cache = customer.transform.parent;
-        Assert.Equal(TaskStatus.Success, RunTask(customer, new RecycleActor()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new RecycleActor()));
         Assert.False(customer.gameObject.activeSelf);
         Assert.False(customer.GetComponent<BehaviorTree>().isRunning);
         Assert.Same(cache, customer.transform.parent);
@@ -188,8 +188,8 @@ public class LoopTests
     {
         TestGame.Start();
         var first = Serve();
-        RunTask(first, new EatFood { eatDuration = 1f });
-        RunTask(first, new RecycleActor());
+        TestGame.RunTask(first, new EatFood { eatDuration = 1f });
+        TestGame.RunTask(first, new RecycleActor());
         TestGame.Stand(Table, 0.1f);
         Assert.Equal("10", GUIWndMain.instance.wnd.coinLabel.text);
         Assert.Equal("10", Object.FindObjectOfType<WUGUIRewardTips>().text.text);
@@ -222,12 +222,12 @@ public class LoopTests
         Assert.True(GUIWndGuideTips.instance.isShow);
         Assert.Equal("东西满了没处放可以丢到垃圾桶", GUIWndGuideTips.instance.wnd.desLabel.text);
         Assert.True(Vector3.Angle(arrow.forward, new Vector3(bin.x - arrow.position.x, 0, bin.z - arrow.position.z)) < 1);
-        Assert.Contains(Pointers(), p => p.gameObject.activeSelf && p.position == bin + Vector3.up);
+        Assert.Contains(TestGame.Pointers(), p => p.gameObject.activeSelf && p.position == bin + Vector3.up);
         TestGame.Stand(L.wasteContainer, 1.5f * L.wasteContainer.interval);
         Assert.Equal(P.pick.maxCount - 1, P.GetSpecifyFoodCount(Juice));
         Assert.False(arrow.gameObject.activeSelf);
         Assert.False(GUIWndGuideTips.instance.isShow);
-        Assert.DoesNotContain(Pointers(), p => p.position == bin + Vector3.up);
+        Assert.DoesNotContain(TestGame.Pointers(), p => p.position == bin + Vector3.up);
     }
 
     static void UnlockTable()
@@ -242,8 +242,8 @@ public class LoopTests
         UnlockTable();
         foreach (var customer in Customers())
         {
-            RunTask(customer, MoveTo("SeatPoint"));
-            RunTask(customer, new OrderFood());
+            TestGame.RunTask(customer, MoveTo("SeatPoint"));
+            TestGame.RunTask(customer, new OrderFood());
         }
     }
 
@@ -272,20 +272,6 @@ public class LoopTests
         TestGame.Stand(Bbq.productsListener, 5, () => P.GetSpecifyFoodCount(Skewer) == n);
     }
 
-    static TaskStatus RunTask(ActorCustomer customer, Task task)
-    {
-        customer.GetComponent<BehaviorTree>().AddTask(task);
-        task.OnStart();
-        var status = task.OnUpdate();
-        for (int i = 0; status == TaskStatus.Running && i < 600; i++)
-        {
-            Engine.Step(TestGame.Frame);
-            status = task.OnUpdate();
-        }
-        task.OnEnd();
-        return status;
-    }
-
     static MoveTowards2D MoveTo(string point) => new MoveTowards2D { targetPosition = new SharedVector3 { Name = point }, speed = new SharedFloat { Name = "MoveSpeed" } };
 
     static IsFoodOrderCompleted Completed() => new IsFoodOrderCompleted { isCompleted = new SharedBool { Name = "IsOrderCompleted" } };
@@ -299,8 +285,6 @@ public class LoopTests
     static string[] PanelRows() => GUIWndMain.instance.wnd.pick.root.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
 
     static List<CoinItem> Coins() => ((CoinCache)Private(CoinMgr.instance, "m_Cache")).usedItemList;
-
-    static IEnumerable<Transform> Pointers() => ((Dictionary<int, Transform>)Private(GuidePointerMgr.instance, "usedMap")).Values;
 
     static GameItemPile Plate() => (GameItemPile)Private(Table, "m_Pile");
 

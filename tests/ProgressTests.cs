@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -22,12 +20,12 @@ public class ProgressTests
         var porter = TestGame.Find("Porter").GetComponent<ActorPorter>();
         var tree = porter.GetComponent<BehaviorTree>();
         Assert.True(TestGame.RunUntil(() => cart.currentNum == 4, 20));
-        Assert.Equal(TaskStatus.Success, Tick(tree, Move("foodProvidePoint")));
-        Assert.Equal(TaskStatus.Failure, Tick(tree, new TakeRawMat()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("foodProvidePoint")));
+        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(tree, new TakeRawMat()));
         Assert.Equal((3, 1), (porter.pick.currentNum, cart.currentNum));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new HaveFacilityNeedFillRawMat { fillPoint = Var("FillPoint") }));
-        Assert.Equal(TaskStatus.Success, Tick(tree, Move("FillPoint")));
-        Assert.Equal(TaskStatus.Failure, Tick(tree, new TakeOutRawMat()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new HaveFacilityNeedFillRawMat { fillPoint = Var("FillPoint") }));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("FillPoint")));
+        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(tree, new TakeOutRawMat()));
         Assert.Equal((0, 3), (porter.pick.currentNum, bbq.rawMatPile.currentNum + bbq.bbqPile.currentNum));
         Assert.True(Vector3.Distance(bbq.transform.position, porter.transform.position) < 0.5f);
     }
@@ -39,24 +37,24 @@ public class ProgressTests
         TestGame.SetCoins(70);
         Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
         FeedBbq();
-        Tick(Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>(), new OrderFood());
+        TestGame.RunTask(Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>(), new OrderFood());
         var order = FoodOrderMgr.instance.GetFoodOrders().Single();
         var wanted = new List<ItemCountInfo>();
         order.GetRestOrder(wanted);
         var waiter = TestGame.Find("Waiter").GetComponent<ActorWaiter>();
         var tree = waiter.GetComponent<BehaviorTree>();
-        Assert.Equal(TaskStatus.Success, Tick(tree, new HaveFoodOrder()));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new TryDetermineFoodFacility { takeFoodPoint = Var("FoodPoint") }));
-        Assert.Equal(TaskStatus.Success, Tick(tree, Move("FoodPoint")));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new TakeFood()));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new IsFoodEnough()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new HaveFoodOrder()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new TryDetermineFoodFacility { takeFoodPoint = Var("FoodPoint") }));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("FoodPoint")));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new TakeFood()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new IsFoodEnough()));
         Assert.Equal(2, waiter.GetSpecifyFoodCount(wanted.Single().itemId));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new HaveFoodToSend()));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new TryDetermineDiningTable { tableTransform = Var("TablePoint") }));
-        Assert.Equal(TaskStatus.Success, Tick(tree, Move("TablePoint")));
-        Assert.Equal(TaskStatus.Failure, Tick(tree, new TakeOutFood()));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new CheckOrderSpecifyFoodCompleted()));
-        Assert.Equal(TaskStatus.Success, Tick(tree, new DiscardFood()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new HaveFoodToSend()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new TryDetermineDiningTable { tableTransform = Var("TablePoint") }));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("TablePoint")));
+        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(tree, new TakeOutFood()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new CheckOrderSpecifyFoodCompleted()));
+        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new DiscardFood()));
         Assert.Equal((FoodOrderStatus.Completed, 0), (order.status, waiter.pick.currentNum));
         Assert.Equal(1, TestGame.Find("DiningTable1/Plate/Stack0").childCount);
     }
@@ -134,16 +132,16 @@ public class ProgressTests
         Unlock("UnlockBBQ", "UnlockTable1");
         var up = TestGame.Find("UpgradePlayer");
         var row = RefData.ActorTable.ActorsByKey(1001);
-        Assert.Equal(row.MoveSpeed / 100f, WalkSpeed(), 3);
+        Assert.Equal(row.MoveSpeed / 100f, TestGame.Walk(1), 3);
         TestGame.Stand(up, 3);
         Assert.Equal((980 - row.Cost(0), 1, "Lv1"), (TestGame.Data.coins, TestGame.Data.lv, Label(up, "m_LvLabel")));
         Assert.Equal(row.Capacity + row.CapacityAdd(0), TestGame.Player.pick.maxCount);
         float speed = (row.MoveSpeed + row.SpeedUp(0)) / 100f;
-        Assert.Equal(speed, WalkSpeed(), 3);
+        Assert.Equal(speed, TestGame.Walk(1), 3);
         TestGame.Player.AddMoveSpeedBuff();
-        Assert.Equal(speed + TestGame.Player.buffSpeedUp, WalkSpeed(), 3);
+        Assert.Equal(speed + TestGame.Player.buffSpeedUp, TestGame.Walk(1), 3);
         Assert.True(TestGame.RunUntil(() => !GUIWndMain.instance.wnd.buffGo.activeSelf, TestGame.Player.buffDuration + 1));
-        Assert.Equal(speed, WalkSpeed(), 3);
+        Assert.Equal(speed, TestGame.Walk(1), 3);
     }
 
     [Fact]
@@ -154,11 +152,11 @@ public class ProgressTests
         int price = RefData.LevelTable.LevelsByKey(1).Price;
         Assert.Equal(price.ToString(), Label(next, "Progress"));
         TestGame.SetCoins(price - 1);
-        Assert.DoesNotContain(next.position + Vector3.up, Pointers());
+        Assert.DoesNotContain(next.position + Vector3.up, TestGame.Pointers().Select(p => p.position));
         TestGame.SetCoins(price);
         TestGame.Run(0.1f);
         Assert.Equal("可以过关了", GUIWndGuideTips.instance.wnd.desLabel.text);
-        Assert.Contains(next.position + Vector3.up, Pointers());
+        Assert.Contains(next.position + Vector3.up, TestGame.Pointers().Select(p => p.position));
         Assert.True(Vector3.Angle(GameGlobal.instance.guideArrows.transform.forward, next.position - TestGame.Player.transform.position) < 1);
         TestGame.Stand(next, 3, () => GUIWndCangratulation.instance.isShow);
         Assert.Equal(0, TestGame.Data.coins);
@@ -193,17 +191,17 @@ public class ProgressTests
         Unlock("UnlockTable1");
         GuideStep(6);
         var customer = Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>();
-        Tick(customer, new OrderFood());
+        TestGame.RunTask(customer, new OrderFood());
         TestGame.Stand(TestGame.Level.diningTables[0], 1);
         GuideStep(7);
-        Tick(customer, new EatFood { eatDuration = 1 });
+        TestGame.RunTask(customer, new EatFood { eatDuration = 1 });
         GuideStep(8);
         TestGame.Stand(TestGame.Level.diningTables[0], 0.5f);
         Assert.Equal((0, false), (TestGame.Data.guide.currentGuideStep, GUIWndGuideTips.instance.isShow));
         Framework.instance.SendMessage("OnApplicationPause", true);
         TestGame.Start(TestGame.SavePath);
         Assert.Equal((0, false, false), (TestGame.Data.guide.currentGuideStep, GUIWndGuideTips.instance.isShow, GameGlobal.instance.guideArrows.gameObject.activeSelf));
-        Assert.Empty(Pointers());
+        Assert.Empty(TestGame.Pointers().Select(p => p.position));
     }
 
     // The tips show the step's text; a pointer step also points and aims the arrows at its object.
@@ -212,23 +210,8 @@ public class ProgressTests
         var guide = RefData.GuideTable.GuidesByKey(id);
         bool pointer = guide.GuideToolType == RefData.GuideToolType.Pointer;
         Assert.Equal(guide.GuideVoice, GUIWndGuideTips.instance.wnd.desLabel.text);
-        Assert.Equal(pointer ? new[] { TestGame.Find(guide.GuideStepParameters(0)).position + Vector3.up } : new Vector3[0], Pointers());
+        Assert.Equal(pointer ? new[] { TestGame.Find(guide.GuideStepParameters(0)).position + Vector3.up } : new Vector3[0], TestGame.Pointers().Select(p => p.position));
         Assert.Equal(pointer, GameGlobal.instance.guideArrows.gameObject.activeSelf);
-    }
-
-    static Vector3[] Pointers() => ((Dictionary<int, Transform>)typeof(GuidePointerMgr).GetField("usedMap", BindingFlags.NonPublic | BindingFlags.Instance)
-        .GetValue(GuidePointerMgr.instance)).Values.Select(p => p.position).ToArray();
-
-    // Drags the joystick up for a second; the player moves at its speed each physics step.
-    static float WalkSpeed()
-    {
-        var joystick = TestGame.Player.m_Joystick;
-        var start = TestGame.Player.transform.position;
-        ((IBeginDragHandler)joystick).OnBeginDrag(new PointerEventData(null));
-        ((IDragHandler)joystick).OnDrag(new PointerEventData(null) { position = Vector2.up });
-        TestGame.Run(1);
-        ((IEndDragHandler)joystick).OnEndDrag(new PointerEventData(null));
-        return Vector3.Distance(start, TestGame.Player.transform.position) / (30 * Time.fixedDeltaTime);
     }
 
     static string Label(Transform trigger, string name) => trigger.Find(name).GetComponent<TextMeshPro>().text;
@@ -236,21 +219,6 @@ public class ProgressTests
     static SharedVector3 Var(string name) => new SharedVector3 { Name = name };
 
     static MoveTowards2D Move(string to) => new MoveTowards2D { speed = new SharedFloat { Name = "MoveSpeed" }, targetPosition = Var(to) };
-
-    // Runs one task as a tree would: start, one update a frame while it runs, end.
-    static TaskStatus Tick(Behavior tree, Task task, float seconds = 20)
-    {
-        tree.AddTask(task);
-        task.OnStart();
-        var status = TaskStatus.Running;
-        for (int i = (int)(seconds / TestGame.Frame); i > 0 && status == TaskStatus.Running; i--)
-        {
-            Engine.Step(TestGame.Frame);
-            status = task.OnUpdate();
-        }
-        task.OnEnd();
-        return status;
-    }
 
     // The player takes the cart's four raw meats and puts them on the BBQ.
     static void FeedBbq()

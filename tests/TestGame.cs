@@ -5,7 +5,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -69,6 +72,36 @@ public static class TestGame
         }
         trigger.SendMessage("OnTriggerExit", collider);
     }
+
+    // Runs one task as the actor's tree would: start, an update each frame while it runs, end.
+    public static TaskStatus RunTask(Component actor, Task task, float seconds = 20)
+    {
+        actor.GetComponent<BehaviorTree>().AddTask(task);
+        task.OnStart();
+        var status = task.OnUpdate();
+        for (int i = (int)Math.Round(seconds / Frame); i > 0 && status == TaskStatus.Running; i--)
+        {
+            Engine.Step(Frame);
+            status = task.OnUpdate();
+        }
+        task.OnEnd();
+        return status;
+    }
+
+    // Drags the joystick for the given time and lets go; returns how far the player went.
+    public static float Walk(float seconds)
+    {
+        var stick = Joystick.instance;
+        var start = Player.transform.position;
+        ((IBeginDragHandler)stick).OnBeginDrag(new PointerEventData(null) { position = Vector2.zero });
+        ((IDragHandler)stick).OnDrag(new PointerEventData(null) { position = new Vector2(100, 0) });
+        Run(seconds);
+        ((IEndDragHandler)stick).OnEndDrag(new PointerEventData(null));
+        return Vector3.Distance(start, Player.transform.position);
+    }
+
+    public static IEnumerable<Transform> Pointers() => ((Dictionary<int, Transform>)typeof(GuidePointerMgr)
+        .GetField("usedMap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GuidePointerMgr.instance)).Values;
 
     public static void SetCoins(int coins)
     {
