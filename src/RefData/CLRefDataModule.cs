@@ -24,13 +24,13 @@ namespace RefData
         {
             var options = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } };
             var root = JsonSerializer.Deserialize<Root>(Resources.Load<TextAsset>("Data/RefData").text, options);
-            ActorTable.map = root.Actors.ToDictionary(r => r.Id);
-            BuildingTable.map = root.Buildings.ToDictionary(r => r.Id);
-            ItemTable.map = root.Items.ToDictionary(r => r.Id);
-            LevelTable.map = root.Levels.ToDictionary(r => r.Id);
-            GuideTable.map = root.Guides.ToDictionary(r => r.Id);
-            MusicTable.map = root.Musics.ToDictionary(r => r.Id);
-            SFXTable.map = root.SFXs.ToDictionary(r => r.Id);
+            RefTable<Actor>.map = root.Actors.ToDictionary(r => r.Id);
+            RefTable<Building>.map = root.Buildings.ToDictionary(r => r.Id);
+            RefTable<Item>.map = root.Items.ToDictionary(r => r.Id);
+            RefTable<Level>.map = root.Levels.ToDictionary(r => r.Id);
+            RefTable<Guide>.map = root.Guides.ToDictionary(r => r.Id);
+            RefTable<Music>.map = root.Musics.ToDictionary(r => r.Id);
+            RefTable<SFX>.map = root.SFXs.ToDictionary(r => r.Id);
             GeneralTable.Instance = root.General;
         }
 
