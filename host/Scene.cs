@@ -215,6 +215,9 @@ public static class Scene
         var upgrade = Place<UpgradeTrigger>(root, "UpgradeBBQ", 3, 4);
         upgrade.upgradeInstanceId = bbq.instanceId;
         Dress(upgrade, "m_LvLabel");
+        var upgradeWaiter = Place<UpgradeTrigger>(root, "UpgradeWaiter", 5, -1);
+        upgradeWaiter.upgradeInstanceId = waiter.instanceId;
+        Dress(upgradeWaiter, "m_LvLabel");
         var upgradePlayer = Place<UpgradePlayerTrigger>(root, "UpgradePlayer", -4, -2);
         Dress(upgradePlayer, "m_LvLabel");
 
@@ -233,7 +236,7 @@ public static class Scene
         level.juices = new[] { juice };
         level.diningTables = new[] { table };
         level.unlockTriggers = new[] { unlockBbq, unlockTable, unlockWorker };
-        level.upgradeTriggers = new[] { upgrade };
+        level.upgradeTriggers = new[] { upgrade, upgradeWaiter };
         level.upgradePlayerTrigger = upgradePlayer;
         level.actors = new ActorBase[] { waiter, porter };
         level.unlockNextLevel = nextLevel;

@@ -125,6 +125,24 @@ public class ProgressTests
     }
 
     [Fact]
+    public void UpgradingTheWaiterRaisesItsLevelCapacityAndSpeed()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(1000);
+        var up = TestGame.Find("UpgradeWaiter");
+        var waiter = TestGame.Find("Waiter").GetComponent<ActorWaiter>();
+        var row = RefData.ActorTable.ActorsByKey(waiter.actorId);
+        Unlock("UnlockBBQ", "UnlockTable1");
+        Assert.False(up.gameObject.activeSelf);
+        Unlock("UnlockWorker");
+        Assert.True(up.gameObject.activeSelf);
+        TestGame.Stand(up, 3);
+        Assert.Equal((1, "Lv1"), (TestGame.Data.currentLevelData.GetActorData(waiter.instanceId).lv, Label(up, "m_LvLabel")));
+        Assert.Equal(row.Capacity + row.CapacityAdd(0), waiter.pick.maxCount);
+        Assert.Equal((row.MoveSpeed + row.SpeedUp(0)) / 100f, (float)waiter.GetComponent<BehaviorTree>().GetVariable("MoveSpeed").GetValue(), 3);
+    }
+
+    [Fact]
     public void UpgradingThePlayerRaisesItsLevelSpeedAndCapacityAndTheSpeedOutlastsTheAdBuff()
     {
         TestGame.Start();
