@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -284,9 +283,7 @@ public class LoopTests
 
     static string[] PanelRows() => GUIWndMain.instance.wnd.pick.root.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
 
-    static List<CoinItem> Coins() => ((CoinCache)Private(CoinMgr.instance, "m_Cache")).usedItemList;
+    static List<CoinItem> Coins() => ((CoinCache)TestGame.Private(CoinMgr.instance, "m_Cache")).usedItemList;
 
-    static GameItemPile Plate() => (GameItemPile)Private(Table, "m_Pile");
-
-    static object Private(object owner, string field) => owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    static GameItemPile Plate() => (GameItemPile)TestGame.Private(Table, "m_Pile");
 }

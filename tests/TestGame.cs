@@ -100,8 +100,10 @@ public static class TestGame
         return Vector3.Distance(start, Player.transform.position);
     }
 
-    public static IEnumerable<Transform> Pointers() => ((Dictionary<int, Transform>)typeof(GuidePointerMgr)
-        .GetField("usedMap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GuidePointerMgr.instance)).Values;
+    public static IEnumerable<Transform> Pointers() => ((Dictionary<int, Transform>)Private(GuidePointerMgr.instance, "usedMap")).Values;
+
+    // Reads a private field of the game's, for what nothing public shows.
+    public static object Private(object owner, string field) => owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
     public static void SetCoins(int coins)
     {
