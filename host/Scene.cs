@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
@@ -310,8 +311,52 @@ public static class Scene
     {
         var actor = Child(parent, name, typeof(NavMeshAgent), typeof(AnimationMotor), typeof(BehaviorTree)).AddComponent<T>();
         actor.actorId = actorId;
-        Set(actor, "m_Tree", actor.GetComponent<BehaviorTree>());
+        var tree = actor.GetComponent<BehaviorTree>();
+        tree.RootTask = actor is ActorCustomer ? CustomerGraph() : actor is ActorWaiter ? WaiterGraph() : PorterGraph();
+        Set(actor, "m_Tree", tree);
         return actor;
+    }
+
+    // The actors' behaviour trees: the game's own tasks over the variables the actors set.
+    // A customer walks to the seat, faces the table, orders, eats what is on the plate until the order is
+    // completed, walks back and is recycled.
+    static Task CustomerGraph() => Of<Sequence>(
+        Move("SeatPoint"),
+        new LookAtTarget { targetPos = Var<SharedVector3>("TablePoint"), maxLookAtRotationDelta = 10f },
+        new OrderFood(),
+        Of<UntilSuccess>(Of<Sequence>(
+            Of<ReturnSuccess>(Of<Sequence>(new HaveFoodToEat(), new EatFood { eatDuration = 1f })),
+            new IsFoodOrderCompleted { isCompleted = Var<SharedBool>("IsOrderCompleted") })),
+        Move("BornPoint"),
+        new RecycleActor());
+
+    // The porter, over and over: takes raw meat at the cart until full (TakeRawMat then fails), carries it
+    // to the facility that most needs it and puts it down there (TakeOutRawMat fails once done).
+    static Task PorterGraph() => Of<Repeater>(Of<Sequence>(
+        Move("foodProvidePoint"),
+        Of<ReturnSuccess>(new TakeRawMat()),
+        new HaveFacilityNeedFillRawMat { fillPoint = Var<SharedVector3>("fillPoint") },
+        Move("fillPoint"),
+        new TakeOutRawMat()));
+
+    // The waiter, over and over, the first branch that succeeds: serves the food in hand to a table that wants
+    // it (TakeOutFood fails once the order has enough of it), drops food nobody wants, fetches food for an order.
+    static Task WaiterGraph() => Of<Repeater>(Of<Selector>(
+        Of<Sequence>(new HaveFoodToSend(), new TryDetermineDiningTable { tableTransform = Var<SharedVector3>("tableTransform") },
+            Move("tableTransform"), Of<ReturnSuccess>(new TakeOutFood())),
+        Of<Sequence>(new HaveFoodToSend(), new DiscardFood()),
+        Of<Sequence>(new HaveFoodOrder(), new TryDetermineFoodFacility { takeFoodPoint = Var<SharedVector3>("takeFoodPoint") },
+            Move("takeFoodPoint"), new TakeFood())));
+
+    static MoveTowards2D Move(string to) => new MoveTowards2D { targetPosition = Var<SharedVector3>(to), speed = Var<SharedFloat>("MoveSpeed") };
+
+    static T Var<T>(string name) where T : SharedVariable, new() => new T { Name = name };
+
+    static T Of<T>(params Task[] children) where T : ParentTask, new()
+    {
+        var task = new T();
+        task.children.AddRange(children);
+        return task;
     }
 
     static T Screen<T>(string name) where T : MonoBehaviour

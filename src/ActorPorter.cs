@@ -62,7 +62,7 @@ public class ActorPorter : ActorBase, IPicker, IUnlock, IUpgrade
 
     internal void PickFromRawMatProvider()
     {
-        if (foodProvider.targetPile.TakeOut(out var item))
+        if (!AlreadyFull() && foodProvider.targetPile.TakeOut(out var item))
         {
             Pick(item);
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BehaviorDesigner.Runtime;
-using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -131,10 +130,9 @@ public class LoopTests
         Assert.True(order.IsNeed(Skewer) || order.IsNeed(Juice));
         Assert.Empty(OrderUis());
 
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, MoveTo("SeatPoint")));
+        Assert.True(TestGame.RunUntil(() => order.status == FoodOrderStatus.Running, 10));
         Assert.True(Vector3.Distance(Table.seats[0].position, customer.transform.position) < 0.3f);
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new OrderFood()));
-        Assert.Equal(FoodOrderStatus.Running, order.status);
+        Assert.True(Vector3.Angle(customer.transform.forward, Table.transform.position - customer.transform.position) < 1);
         Assert.Equal(new[] { "1" }, OrderRows());
     }
 
@@ -152,12 +150,11 @@ public class LoopTests
         TestGame.Stand(L.juices[0], 0.4f);
         TestGame.Stand(Table, 1.5f * Table.triggerInterval);
         Assert.Equal(new[] { "1" }, OrderRows());
-        TestGame.Stand(Table, 2);
+        TestGame.Stand(Table, 2, () => order.status == FoodOrderStatus.Completed);
         Assert.Equal(FoodOrderStatus.Completed, order.status);
         Assert.Empty(OrderUis());
         Assert.Equal(1, P.GetSpecifyFoodCount(Skewer));
         Assert.Equal(1, P.GetSpecifyFoodCount(Juice));
-        Assert.Equal(2, Plate().currentNum);
     }
 
     [Fact]
@@ -165,18 +162,12 @@ public class LoopTests
     {
         TestGame.Start();
         var customer = Serve();
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new HaveFoodToEat()));
-        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(customer, Completed()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new EatFood { eatDuration = 1f }));
-        Assert.Equal(0, Plate().currentNum);
+        Assert.Equal(1, Plate().currentNum);
+        Assert.True(TestGame.RunUntil(() => Plate().currentNum == 0, 1));
         Assert.Equal(RefData.GeneralTable.Instance.CoinGainNum(0).Value.ItemNum, Coins().Count(c => c.gameObject.activeSelf));
-        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(customer, new HaveFoodToEat()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, Completed()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, MoveTo("BornPoint")));
-        Assert.True(Vector3.Distance(L.customerBornPoint, customer.transform.position) < 1.3f);
         var cache = customer.transform.parent;
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(customer, new RecycleActor()));
-        Assert.False(customer.gameObject.activeSelf);
+        Assert.True(TestGame.RunUntil(() => !customer.gameObject.activeSelf, 10));
+        Assert.True(Vector3.Distance(L.customerBornPoint, customer.transform.position) < 1.3f);
         Assert.False(customer.GetComponent<BehaviorTree>().isRunning);
         Assert.Same(cache, customer.transform.parent);
         Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
@@ -187,8 +178,7 @@ public class LoopTests
     {
         TestGame.Start();
         var first = Serve();
-        TestGame.RunTask(first, new EatFood { eatDuration = 1f });
-        TestGame.RunTask(first, new RecycleActor());
+        Assert.True(TestGame.RunUntil(() => !first.gameObject.activeSelf, 10));
         TestGame.Stand(Table, 0.1f);
         Assert.Equal("10", GUIWndMain.instance.wnd.coinLabel.text);
         Assert.Equal("10", Object.FindObjectOfType<WUGUIRewardTips>().text.text);
@@ -199,9 +189,18 @@ public class LoopTests
         Assert.DoesNotContain(Coins(), c => c.gameObject.activeSelf);
         Assert.Null(Object.FindObjectOfType<WUGUIRewardTips>());
         Assert.Equal(2, first.transform.parent.parent.GetComponentsInChildren<ActorCustomer>().Length);
-        Assert.Equal(FoodOrderStatus.Placing, FoodOrderMgr.instance.GetFoodOrders().Single().status);
+        var order = FoodOrderMgr.instance.GetFoodOrders().Single();
+        Assert.Equal(FoodOrderStatus.Placing, order.status);
         TestGame.Stand(Table, 1);
         Assert.Equal(10, TestGame.Data.coins);
+        // the recycled customer, taken again from its cache, walks, orders, eats and leaves again
+        Assert.True(first.gameObject.activeSelf);
+        Assert.True(TestGame.RunUntil(() => order.status == FoodOrderStatus.Running, 10));
+        Assert.Equal(2, order.GetRestNeedFoodNum(Juice));
+        TestGame.Stand(L.juices[0], 5, () => P.GetSpecifyFoodCount(Juice) == 2);
+        TestGame.Stand(Table, 2, () => order.status == FoodOrderStatus.Completed);
+        Assert.True(TestGame.RunUntil(() => !first.gameObject.activeSelf, 10));
+        Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
     }
 
     [Fact]
@@ -231,19 +230,17 @@ public class LoopTests
 
     static void UnlockTable()
     {
-        TestGame.Stand(TestGame.Find("UnlockTriggers/UnlockBBQ"), 2);
-        TestGame.Stand(TestGame.Find("UnlockTriggers/UnlockTable1"), 2);
+        foreach (var unlock in new[] { TestGame.Find("UnlockTriggers/UnlockBBQ"), TestGame.Find("UnlockTriggers/UnlockTable1") })
+        {
+            TestGame.Stand(unlock, 2, () => !unlock.gameObject.activeSelf);
+        }
     }
 
-    // Table unlocked, each customer walked to a seat and ordered.
+    // Table unlocked, the customers walked to their seats and ordered.
     static void Seat()
     {
         UnlockTable();
-        foreach (var customer in Customers())
-        {
-            TestGame.RunTask(customer, MoveTo("SeatPoint"));
-            TestGame.RunTask(customer, new OrderFood());
-        }
+        Assert.True(TestGame.RunUntil(() => FoodOrderMgr.instance.GetFoodOrders().Single().status == FoodOrderStatus.Running, 10));
     }
 
     // The first order (one skewer) served; returns its customer.
@@ -270,10 +267,6 @@ public class LoopTests
         TestGame.RunUntil(() => Bbq.productPile.currentNum == n, 10);
         TestGame.Stand(Bbq.productsListener, 5, () => P.GetSpecifyFoodCount(Skewer) == n);
     }
-
-    static MoveTowards2D MoveTo(string point) => new MoveTowards2D { targetPosition = new SharedVector3 { Name = point }, speed = new SharedFloat { Name = "MoveSpeed" } };
-
-    static IsFoodOrderCompleted Completed() => new IsFoodOrderCompleted { isCompleted = new SharedBool { Name = "IsOrderCompleted" } };
 
     static ActorCustomer[] Customers() => Object.FindObjectOfType<ActorCustomer>().transform.parent.parent.GetComponentsInChildren<ActorCustomer>();
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BehaviorDesigner.Runtime;
-using BehaviorDesigner.Runtime.Tasks;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -15,19 +14,18 @@ public class ProgressTests
         TestGame.Start();
         TestGame.SetCoins(70);
         Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
-        var cart = TestGame.Level.foodProvider.targetPile;
+        var cart = TestGame.Level.foodProvider;
         var bbq = TestGame.Level.bbqs[0];
         var porter = TestGame.Find("Porter").GetComponent<ActorPorter>();
-        var tree = porter.GetComponent<BehaviorTree>();
-        Assert.True(TestGame.RunUntil(() => cart.currentNum == 4, 20));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("foodProvidePoint")));
-        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(tree, new TakeRawMat()));
-        Assert.Equal((3, 1), (porter.pick.currentNum, cart.currentNum));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new HaveFacilityNeedFillRawMat { fillPoint = Var("FillPoint") }));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("FillPoint")));
-        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(tree, new TakeOutRawMat()));
-        Assert.Equal((0, 3), (porter.pick.currentNum, bbq.rawMatPile.currentNum + bbq.bbqPile.currentNum));
+        Assert.True(TestGame.RunUntil(() => porter.AlreadyFull(), 20));
+        Assert.True(Vector3.Distance(cart.takeRawMatPoint, porter.transform.position) < 0.5f);
+        Assert.True(TestGame.RunUntil(() => porter.pick.currentNum == 0, 10));
+        Assert.Equal(3, bbq.rawMatPile.currentNum + bbq.bbqPile.currentNum + bbq.productPile.currentNum);
         Assert.True(Vector3.Distance(bbq.transform.position, porter.transform.position) < 0.5f);
+        // once the BBQ is full, the full porter waits at the cart and takes nothing more from it
+        int capacity = RefData.BuildingTable.BuildingsByKey(cart.buildId).Capacity;
+        Assert.True(TestGame.RunUntil(() => cart.targetPile.currentNum == capacity, 90));
+        Assert.True(porter.AlreadyFull() && Vector3.Distance(cart.takeRawMatPoint, porter.transform.position) < 0.5f);
     }
 
     [Fact]
@@ -36,27 +34,14 @@ public class ProgressTests
         TestGame.Start();
         TestGame.SetCoins(70);
         Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
-        FeedBbq();
-        TestGame.RunTask(Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>(), new OrderFood());
         var order = FoodOrderMgr.instance.GetFoodOrders().Single();
-        var wanted = new List<ItemCountInfo>();
-        order.GetRestOrder(wanted);
         var waiter = TestGame.Find("Waiter").GetComponent<ActorWaiter>();
-        var tree = waiter.GetComponent<BehaviorTree>();
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new HaveFoodOrder()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new TryDetermineFoodFacility { takeFoodPoint = Var("FoodPoint") }));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("FoodPoint")));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new TakeFood()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new IsFoodEnough()));
-        Assert.Equal(2, waiter.GetSpecifyFoodCount(wanted.Single().itemId));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new HaveFoodToSend()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new TryDetermineDiningTable { tableTransform = Var("TablePoint") }));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, Move("TablePoint")));
-        Assert.Equal(TaskStatus.Failure, TestGame.RunTask(tree, new TakeOutFood()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new CheckOrderSpecifyFoodCompleted()));
-        Assert.Equal(TaskStatus.Success, TestGame.RunTask(tree, new DiscardFood()));
-        Assert.Equal((FoodOrderStatus.Completed, 0), (order.status, waiter.pick.currentNum));
-        Assert.Equal(1, TestGame.Find("DiningTable1/Plate/Stack0").childCount);
+        var table = TestGame.Level.diningTables[0];
+        Assert.True(TestGame.RunUntil(() => waiter.AlreadyFull(), 30));
+        Assert.True(TestGame.RunUntil(() => order.status == FoodOrderStatus.Completed, 20));
+        Assert.True(Vector3.Distance(table.transform.position, waiter.transform.position) < 0.5f);
+        Assert.True(TestGame.RunUntil(() => waiter.pick.currentNum == 0, 1));
+        Assert.Equal(0, TestGame.Player.pick.currentNum);
     }
 
     [Fact]
@@ -208,11 +193,10 @@ public class ProgressTests
         GuideStep(5);
         Unlock("UnlockTable1");
         GuideStep(6);
-        var customer = Object.FindObjectOfType<ActorCustomer>().GetComponent<BehaviorTree>();
-        TestGame.RunTask(customer, new OrderFood());
-        TestGame.Stand(TestGame.Level.diningTables[0], 1);
+        TestGame.RunUntil(() => FoodOrderMgr.instance.GetFoodOrders().Single().status == FoodOrderStatus.Running, 10);
+        TestGame.Stand(TestGame.Level.diningTables[0], 0.5f);
         GuideStep(7);
-        TestGame.RunTask(customer, new EatFood { eatDuration = 1 });
+        TestGame.RunUntil(() => TestGame.Data.guide.currentGuideStep == 8, 2);
         GuideStep(8);
         TestGame.Stand(TestGame.Level.diningTables[0], 0.5f);
         Assert.Equal((0, false), (TestGame.Data.guide.currentGuideStep, GUIWndGuideTips.instance.isShow));
@@ -233,10 +217,6 @@ public class ProgressTests
     }
 
     static string Label(Transform trigger, string name) => trigger.Find(name).GetComponent<TextMeshPro>().text;
-
-    static SharedVector3 Var(string name) => new SharedVector3 { Name = name };
-
-    static MoveTowards2D Move(string to) => new MoveTowards2D { speed = new SharedFloat { Name = "MoveSpeed" }, targetPosition = Var(to) };
 
     // The player takes the cart's four raw meats and puts them on the BBQ.
     static void FeedBbq()

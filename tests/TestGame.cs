@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using BehaviorDesigner.Runtime;
-using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -71,21 +69,6 @@ public static class TestGame
             Engine.Step(Frame);
         }
         trigger.SendMessage("OnTriggerExit", collider);
-    }
-
-    // Runs one task as the actor's tree would: start, an update each frame while it runs, end.
-    public static TaskStatus RunTask(Component actor, Task task, float seconds = 20)
-    {
-        actor.GetComponent<BehaviorTree>().AddTask(task);
-        task.OnStart();
-        var status = task.OnUpdate();
-        for (int i = (int)Math.Round(seconds / Frame); i > 0 && status == TaskStatus.Running; i--)
-        {
-            Engine.Step(Frame);
-            status = task.OnUpdate();
-        }
-        task.OnEnd();
-        return status;
     }
 
     // Drags the joystick for the given time and lets go; returns how far the player went.

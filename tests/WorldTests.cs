@@ -90,10 +90,7 @@ public class WorldTests
         TestGame.Stand(TestGame.Find("UnlockTriggers/UnlockBBQ"), 2, () => TestGame.Find("BBQ").gameObject.activeSelf);
         TestGame.Stand(TestGame.Find("UnlockTriggers/UnlockTable1"), 2, () => table.gameObject.activeSelf);
         var customer = Object.FindObjectOfType<ActorCustomer>();
-        var orderFood = customer.GetComponent<BehaviorTree>().AddTask(new OrderFood());
-        orderFood.OnStart();
-        orderFood.OnUpdate();
-        orderFood.OnEnd();
+        TestGame.RunUntil(() => Object.FindObjectOfType<WUGUIFoodOrder>() != null, 10);
         TestGame.Run(0.1f);
         var order = Object.FindObjectOfType<WUGUIFoodOrder>();
         Assert.Equal(table.Find("UIRoot"), order.target);
@@ -101,7 +98,7 @@ public class WorldTests
         FoodOrderMgr.instance.GetFoodOrders().Single().GetRestOrder(rest);
         Assert.NotEmpty(rest);
         Assert.Equal(rest.Select(r => r.itemNum.ToString()), order.GetComponentsInChildren<WUGUIFoodOrderItem>().Select(i => i.text.text));
-        var bubble = Object.FindObjectOfType<WUGUIWordTips>();
+        var bubble = Framework.instance.canvasManager.canvasInfos[(int)UILayer.World].canvas.GetComponentsInChildren<WUGUIWordTips>().Single(b => b.target == customer.transform);
         Assert.Equal("老板,上菜上菜!", bubble.text.content);
         var at = bubble.transform.position;
         customer.transform.position += new Vector3(3, 0, 0);
@@ -169,14 +166,6 @@ public class WorldTests
         var customer = Object.FindObjectOfType<ActorCustomer>();
         Assert.Equal(spawner.transform.position, customer.transform.position);
         Assert.Equal(spawner.transform.rotation, customer.transform.rotation);
-
-        customer.Setup(4, new Vector3(5, 0, 0), Vector3.zero, Vector3.zero);
-        var look = customer.GetComponent<BehaviorTree>().AddTask(new LookAtTarget { targetPos = new SharedVector3 { Name = "TablePoint" }, maxLookAtRotationDelta = 10f });
-        look.OnStart();
-        int turns = 1;
-        for (; look.OnUpdate() == TaskStatus.Running; turns++) Engine.Step(TestGame.Frame);
-        Assert.Equal(9, turns);
-        Assert.True(Vector3.Angle(Vector3.back, customer.transform.forward) < 1);
 
         var board = Scene.Child(customer.transform, "Board").AddComponent<BillBoard>();
         board.euler = new Vector3(50, 0, 0);

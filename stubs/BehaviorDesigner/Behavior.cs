@@ -1,5 +1,5 @@
-// Stand-in for Behavior Designer's Behavior and BehaviorTree: the tree's variables and its enabled state.
-// The task graph is authored data and is not rebuilt; AddTask (stand-in only) attaches a task the caller runs.
+// Stand-in for Behavior Designer's Behavior and BehaviorTree: the tree's variables and its task graph, run once a frame.
+// The graph (RootTask, stand-in only) is serialized with the prefab, so each instance runs its own copy.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,19 +11,52 @@ namespace BehaviorDesigner.Runtime
     public abstract class Behavior : MonoBehaviour
     {
         [NonSerialized] private Dictionary<string, SharedVariable> m_Variables;
+        [NonSerialized] private int m_Run;
 
         private Dictionary<string, SharedVariable> Variables => m_Variables ??= new Dictionary<string, SharedVariable>();
 
+        public Task RootTask { get; set; }
+
         public bool isRunning { get; private set; }
 
+        // Loads the graph (variables bound, OnAwake) and starts it from its root; a running tree goes on.
         public void EnableBehavior()
         {
+            if (isRunning)
+            {
+                return;
+            }
             isRunning = true;
+            m_Run++;
+            if (RootTask != null)
+            {
+                Load(RootTask);
+            }
         }
 
+        // Stops the tree: its running tasks end.
         public void DisableBehavior()
         {
+            if (!isRunning)
+            {
+                return;
+            }
             isRunning = false;
+            m_Run++;
+            RootTask?.Stop();
+        }
+
+        private void Update()
+        {
+            if (!isRunning || RootTask == null)
+            {
+                return;
+            }
+            int run = m_Run;
+            if (RootTask.Tick() != TaskStatus.Running && run == m_Run)
+            {
+                isRunning = false;
+            }
         }
 
         public SharedVariable GetVariable(string name)
@@ -57,7 +90,8 @@ namespace BehaviorDesigner.Runtime
             variable.SetValue(value);
         }
 
-        public Task AddTask(Task task)
+        // Binds a task to this tree: a named shared variable becomes the tree's variable of that name.
+        private void Load(Task task)
         {
             task.Bind(this);
             for (var type = task.GetType(); type != typeof(Task); type = type.BaseType)
@@ -88,7 +122,10 @@ namespace BehaviorDesigner.Runtime
                 }
             }
             task.OnAwake();
-            return task;
+            if (task is ParentTask parent)
+            {
+                parent.children.ForEach(Load);
+            }
         }
     }
 

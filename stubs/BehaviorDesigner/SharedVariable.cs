@@ -1,4 +1,5 @@
-// Stand-in for Behavior Designer's shared variables: a named value a tree and its tasks share.
+// Stand-in for Behavior Designer's shared variables: a named value a tree and its tasks share, serialized with the task that holds it.
+using System;
 using UnityEngine;
 
 namespace BehaviorDesigner.Runtime
@@ -25,6 +26,7 @@ namespace BehaviorDesigner.Runtime
         }
     }
 
+    [Serializable]
     public class SharedBool : SharedVariable<bool>
     {
         public static implicit operator SharedBool(bool value)
@@ -33,6 +35,7 @@ namespace BehaviorDesigner.Runtime
         }
     }
 
+    [Serializable]
     public class SharedFloat : SharedVariable<float>
     {
         public static implicit operator SharedFloat(float value)
@@ -41,6 +44,7 @@ namespace BehaviorDesigner.Runtime
         }
     }
 
+    [Serializable]
     public class SharedInt : SharedVariable<int>
     {
         public static implicit operator SharedInt(int value)
@@ -49,6 +53,7 @@ namespace BehaviorDesigner.Runtime
         }
     }
 
+    [Serializable]
     public class SharedVector3 : SharedVariable<Vector3>
     {
         public static implicit operator SharedVector3(Vector3 value)
@@ -57,6 +62,7 @@ namespace BehaviorDesigner.Runtime
         }
     }
 
+    [Serializable]
     public class SharedGameObject : SharedVariable<GameObject>
     {
         public static implicit operator SharedGameObject(GameObject value)
@@ -65,6 +71,7 @@ namespace BehaviorDesigner.Runtime
         }
     }
 
+    [Serializable]
     public class SharedTransform : SharedVariable<Transform>
     {
         public static implicit operator SharedTransform(Transform value)

@@ -1,5 +1,5 @@
 // Stand-in for Behavior Designer's task base classes (Task, Action, Conditional), TaskStatus and task attributes.
-// Tasks are run by their owner (a test or the host) after Behavior.AddTask.
+// A task is a serialized part of its tree's graph; its tree ticks it (Tick): OnStart when entered, OnUpdate, OnEnd when done.
 using System;
 using UnityEngine;
 
@@ -10,17 +10,45 @@ namespace BehaviorDesigner.Runtime.Tasks
         Inactive, Failure, Success, Running
     }
 
+    [Serializable]
     public abstract class Task
     {
-        protected GameObject gameObject;
-        protected Transform transform;
-        protected Behavior Owner;
+        [NonSerialized] protected GameObject gameObject;
+        [NonSerialized] protected Transform transform;
+        [NonSerialized] protected Behavior Owner;
+        [NonSerialized] internal bool m_Running;
 
         internal void Bind(Behavior owner)
         {
             Owner = owner;
             gameObject = owner.gameObject;
             transform = owner.transform;
+        }
+
+        internal TaskStatus Tick()
+        {
+            if (!m_Running)
+            {
+                m_Running = true;
+                OnStart();
+            }
+            var status = OnUpdate();
+            if (status != TaskStatus.Running && m_Running)
+            {
+                m_Running = false;
+                OnEnd();
+            }
+            return status;
+        }
+
+        // Ends the task if it is running (the tree was disabled).
+        internal virtual void Stop()
+        {
+            if (m_Running)
+            {
+                m_Running = false;
+                OnEnd();
+            }
         }
 
         public virtual void OnAwake()

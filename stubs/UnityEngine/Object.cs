@@ -177,7 +177,8 @@ namespace UnityEngine
             if (t.IsArray) return t.GetArrayRank() == 1 && CanSerialize(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return CanSerialize(t.GetGenericArguments()[0]);
             if (t.IsValueType && (t.Assembly == s_StubAssembly || t.Assembly == typeof(object).Assembly)) return true;
-            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsInterface && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+            // A field of an abstract [Serializable] type (a task graph) is copied by its value's own type, as [SerializeReference] is.
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsInterface && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         static object CopyValue(object v, Dictionary<object, object> map)
