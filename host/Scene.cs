@@ -9,6 +9,7 @@ using BehaviorDesigner.Runtime.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class Scene
@@ -127,6 +128,15 @@ public static class Scene
         reward.img = Ui(reward.transform, "Icon", typeof(Image)).GetComponent<Image>();
         Resources.Register("BuildRes/UI/WGUIRewardTips", reward.gameObject);
 
+        // SFX table routes: one-shot effects, each recycled after its life.
+        foreach (var name in new[] { "Eat", "Unlock", "Upgrade", "NextLevel" })
+        {
+            var sfx = Child(null, name).AddComponent<SfxMono>();
+            Set(sfx, "m_HaveLife", true);
+            Set(sfx, "m_LifeTime", 1f);
+            Resources.Register("BuildRes/Sfx/" + name, sfx.gameObject);
+        }
+
         Resources.Register("BuildRes/Guide/Pointer", Child(null, "Pointer"));
         Resources.Register("BuildRes/GoldCoin/Prefabs/GoldCoin", Child(null, "GoldCoin", typeof(Rigidbody)));
 
@@ -226,6 +236,7 @@ public static class Scene
         nextLevel.instanceId = 20;
         Set(nextLevel, "m_ProgressLabel", Label3D(nextLevel.transform, "Progress"));
         Set(nextLevel, "body", Child(nextLevel.transform, "Body").transform);
+        Tips(nextLevel);
 
         var car = Place<GameMissionCar>(root, "MissionCar", 20, -10);
         car.originPosition = new Vector3(20, 0, -10);
@@ -257,7 +268,8 @@ public static class Scene
         return trigger;
     }
 
-    // What the unlock and upgrade triggers bind: a progress label, a body to scale, a time locker, more labels.
+    // What the unlock and upgrade triggers bind: a progress label, a body to scale, a time locker, more labels,
+    // and the zone that shows their tip.
     static void Dress(MonoBehaviour trigger, params string[] labels)
     {
         Set(trigger, "m_ProgressLabel", Label3D(trigger.transform, "Progress"));
@@ -267,6 +279,22 @@ public static class Scene
         {
             Set(trigger, label, Label3D(trigger.transform, label));
         }
+        Tips(trigger);
+    }
+
+    // A trigger zone wired to the trigger's OnTipsTriggerEnter and OnTipsTriggerExit.
+    static void Tips(MonoBehaviour trigger)
+    {
+        var zone = Place<ColliderTriggerListener>(trigger.transform, "Tips", 0, 0);
+        zone.onTriggerEnterEvent = new ColliderTriggerListener.ColliderTriggerEvent();
+        zone.onTriggerEnterEvent.AddPersistentListener(Listener(trigger, "OnTipsTriggerEnter"));
+        zone.onTriggerExitEvent = new ColliderTriggerListener.ColliderTriggerEvent();
+        zone.onTriggerExitEvent.AddPersistentListener(Listener(trigger, "OnTipsTriggerExit"));
+    }
+
+    static UnityAction<Collider> Listener(MonoBehaviour target, string method)
+    {
+        return (UnityAction<Collider>)Delegate.CreateDelegate(typeof(UnityAction<Collider>), target, method);
     }
 
     static void Facility(Facility facility, int instanceId, int buildId)

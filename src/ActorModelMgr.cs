@@ -18,6 +18,7 @@ public class ActorModelMgr : Singleton<ActorModelMgr>
             actorModel.id = actorData.id;
             actorModel.lv = actorData.lv;
             actorModel.Update();
+            actorModel.upgradeNeedMoney -= actorData.upgradeCoins;
             map.Add(instanceId, actorModel);
         }
     }

@@ -18,6 +18,7 @@ public class FacilityModelMgr : Singleton<FacilityModelMgr>
             facilityModel.id = facilityData.id;
             facilityModel.lv = facilityData.lv;
             facilityModel.Update();
+            facilityModel.upgradeNeedMoney -= facilityData.upgradeCoins;
             map.Add(instanceId, facilityModel);
         }
     }

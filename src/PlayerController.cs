@@ -292,6 +292,7 @@ public class PlayerController : MonoBehaviour, IPicker
     public void Discard()
     {
         pick.Discard();
+        UIBase<GUIMonoMain, GUIWndMain>.instance.RefreshPick(pick);
     }
 
     public bool DiscardOne(out GameItem item)
@@ -299,6 +300,7 @@ public class PlayerController : MonoBehaviour, IPicker
         bool result = pick.DiscardOne(out item);
         if (result != false)
         {
+            UIBase<GUIMonoMain, GUIWndMain>.instance.RefreshPick(pick);
             Singleton<AudioMgr>.instance.PlaySound(SfxType.Drop);
         }
 

@@ -29,7 +29,7 @@ public class UpgradePlayerTrigger : MonoBehaviour
 		int cost = 0;
 		int lv = Singleton<PlayerDataManager>.instance.PlayerData.lv;
 
-		cost = RefData.ActorTable.ActorsByKey(1001).Cost(lv);
+		cost = RefData.ActorTable.ActorsByKey(1001).Cost(lv) - Singleton<PlayerDataManager>.instance.PlayerData.upgradeCoins;
 		
 		m_CostLogic = new SimpleCostLogic();
 		m_CostLogic.Setup(cost);

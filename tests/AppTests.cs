@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -51,6 +53,35 @@ public class AppTests
         Assert.Equal(new[] { 11, 12, 20 }, level1.unlockedTriggerMap);
         Assert.Equal(1, level1.facilityMap[2].lv);
         Assert.Equal(1, level1.actorMap[5].lv);
+    }
+
+    [Fact]
+    public void PartUpgradePaymentsAreSavedAndARestartAsksOnlyForTheRest()
+    {
+        TestGame.Start();
+        TestGame.SetCoins(70);
+        var level = TestGame.Level;
+        foreach (var unlock in level.unlockTriggers)
+        {
+            StandUntil(unlock, () => !unlock.gameObject.activeSelf);
+        }
+        // 45 of the BBQ's and the waiter's 50, 28 of the player's 30
+        foreach (var (trigger, coins) in new (Component, int)[] { (level.upgradeTriggers[0], 45), (level.upgradeTriggers[1], 45), (level.upgradePlayerTrigger, 28) })
+        {
+            TestGame.SetCoins(coins);
+            TestGame.Stand(trigger, 3);
+        }
+        Framework.instance.SendMessage("OnApplicationPause", true);
+        TestGame.Start(TestGame.SavePath);
+        level = TestGame.Level;
+        var triggers = new Component[] { level.upgradeTriggers[0], level.upgradeTriggers[1], level.upgradePlayerTrigger };
+        Assert.Equal(new[] { "5", "5", "2" }, triggers.Select(t => t.transform.Find("Progress").GetComponent<TextMeshPro>().text));
+        TestGame.SetCoins(15);
+        StandUntil(triggers[0], () => TestGame.Data.currentLevelData.facilityMap[2].lv == 1);
+        StandUntil(triggers[1], () => TestGame.Data.currentLevelData.actorMap[5].lv == 1);
+        StandUntil(triggers[2], () => TestGame.Data.lv == 1);
+        Assert.Equal(3, TestGame.Data.coins);
+        Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Error"));
     }
 
     [Fact]

@@ -212,6 +212,7 @@ public class LoopTests
         Assert.NotEqual("东西满了没处放可以丢到垃圾桶", GUIWndGuideTips.instance.wnd.desLabel.text);
         TestGame.Stand(L.wasteContainer, 0.5f * L.wasteContainer.interval + 1);
         Assert.Equal(0, P.pick.currentNum);
+        Assert.Empty(PanelRows());
 
         TestGame.Stand(L.juices[0], 20, () => P.AlreadyFull());
         TestGame.Run(0.1f);
@@ -223,6 +224,7 @@ public class LoopTests
         Assert.Contains(TestGame.Pointers(), p => p.gameObject.activeSelf && p.position == bin + Vector3.up);
         TestGame.Stand(L.wasteContainer, 1.5f * L.wasteContainer.interval);
         Assert.Equal(P.pick.maxCount - 1, P.GetSpecifyFoodCount(Juice));
+        Assert.Equal(new[] { (P.pick.maxCount - 1).ToString() }, PanelRows());
         Assert.False(arrow.gameObject.activeSelf);
         Assert.False(GUIWndGuideTips.instance.isShow);
         Assert.DoesNotContain(TestGame.Pointers(), p => p.position == bin + Vector3.up);

@@ -21,7 +21,6 @@ public class WorldTests
         var bgm = Sources("Bgm").Single();
         Assert.True(bgm.isPlaying && bgm.loop);
         Assert.Equal(0.25f, bgm.volume);
-        Resources.Register("BuildRes/Sfx/Unlock", Prefab<SfxMono>("Unlock", ("m_HaveLife", true), ("m_LifeTime", 1f)).gameObject);
         var unlock = TestGame.Find("UnlockTriggers/UnlockBBQ");
         var bbq = TestGame.Find("BBQ");
         TestGame.Stand(unlock, 2, () => bbq.gameObject.activeSelf);
@@ -67,18 +66,19 @@ public class WorldTests
         sign.SendMessage("OnTriggerExit", Scene.PlayerCollider);
         Assert.False(tips.gameObject.activeSelf);
 
-        var unlock = TestGame.Find("UnlockTriggers/UnlockBBQ").GetComponent<UnlockTrigger>();
-        var upgrade = TestGame.Find("UpgradeBBQ").GetComponent<UpgradeTrigger>();
-        var player = TestGame.Find("UpgradePlayer").GetComponent<UpgradePlayerTrigger>();
-        foreach (var (target, enter, exit) in new (Transform, Action<Collider>, Action<Collider>)[] {
-            (unlock.transform, unlock.OnTipsTriggerEnter, unlock.OnTipsTriggerExit), (upgrade.transform, upgrade.OnTipsTriggerEnter, upgrade.OnTipsTriggerExit),
-            (player.transform, player.OnTipsTriggerEnter, player.OnTipsTriggerExit) })
+        // each unlock and upgrade trigger shows its tip while the player stands in its tips zone
+        TestGame.SetCoins(20);
+        foreach (var unlock in new[] { TestGame.Find("UnlockTriggers/UnlockBBQ"), TestGame.Find("UnlockTriggers/UnlockTable1") })
         {
-            enter(Scene.PlayerCollider);
+            TestGame.Stand(unlock, 2, () => !unlock.gameObject.activeSelf);
+        }
+        foreach (var trigger in new[] { "UnlockTriggers/UnlockWorker", "UpgradeBBQ", "UpgradePlayer", "NextLevel" }.Select(TestGame.Find))
+        {
+            trigger.Find("Tips").SendMessage("OnTriggerEnter", Scene.PlayerCollider);
             TestGame.Run(0.1f);
-            Assert.Equal(target, Object.FindObjectOfType<WUGUIWordTips>().target);
-            exit(Scene.PlayerCollider);
-            Assert.Null(Object.FindObjectOfType<WUGUIWordTips>());
+            Assert.Equal("fku", WordTips().Single(t => t.target == trigger).text.content);
+            trigger.Find("Tips").SendMessage("OnTriggerExit", Scene.PlayerCollider);
+            Assert.DoesNotContain(WordTips(), t => t.target == trigger);
         }
     }
 
@@ -98,7 +98,7 @@ public class WorldTests
         FoodOrderMgr.instance.GetFoodOrders().Single().GetRestOrder(rest);
         Assert.NotEmpty(rest);
         Assert.Equal(rest.Select(r => r.itemNum.ToString()), order.GetComponentsInChildren<WUGUIFoodOrderItem>().Select(i => i.text.text));
-        var bubble = Framework.instance.canvasManager.canvasInfos[(int)UILayer.World].canvas.GetComponentsInChildren<WUGUIWordTips>().Single(b => b.target == customer.transform);
+        var bubble = WordTips().Single(b => b.target == customer.transform);
         Assert.Equal("老板,上菜上菜!", bubble.text.content);
         var at = bubble.transform.position;
         customer.transform.position += new Vector3(3, 0, 0);
@@ -354,6 +354,8 @@ public class WorldTests
         return toggle;
     }
 
+    static WUGUIWordTips[] WordTips() => Framework.instance.canvasManager.canvasInfos[(int)UILayer.World].canvas.GetComponentsInChildren<WUGUIWordTips>();
+
     static RectTransform Ui(Transform parent, string name) => (RectTransform)Scene.Child(parent, name, typeof(RectTransform)).transform;
 
     static IEnumerable<GameObject> Objects() => ((List<GameObject>)typeof(Engine).GetField("s_Objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).ToArray();
@@ -361,15 +363,6 @@ public class WorldTests
     static GameObject[] Clones(string name) => Objects().Where(g => g.name == name + "(Clone)").ToArray();
 
     static AudioSource[] Sources(string clip) => Objects().Select(g => g.GetComponent<AudioSource>()).Where(s => s != null && s.clip?.name == clip).ToArray();
-
-    static T Prefab<T>(string name, params (string, object)[] fields) where T : Component
-    {
-        Engine.buildingAssets = true;
-        var c = new GameObject(name).AddComponent<T>();
-        Engine.buildingAssets = false;
-        foreach (var (field, value) in fields) Set(c, field, value);
-        return c;
-    }
 
     static T Set<T>(T target, string field, object value)
     {
