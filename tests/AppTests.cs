@@ -61,10 +61,7 @@ public class AppTests
         TestGame.Start();
         TestGame.SetCoins(70);
         var level = TestGame.Level;
-        foreach (var unlock in level.unlockTriggers)
-        {
-            StandUntil(unlock, () => !unlock.gameObject.activeSelf);
-        }
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
         // 45 of the BBQ's and the waiter's 50, 28 of the player's 30
         foreach (var (trigger, coins) in new (Component, int)[] { (level.upgradeTriggers[0], 45), (level.upgradeTriggers[1], 45), (level.upgradePlayerTrigger, 28) })
         {

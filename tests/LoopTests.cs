@@ -121,7 +121,7 @@ public class LoopTests
     public void EnablingTheTableBringsCustomersWhoWalkToTheirSeatAndPlaceTheOrder()
     {
         TestGame.Start();
-        UnlockTable();
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1");
         var customer = Customers().Single();
         Assert.True(Vector3.Distance(L.customerBornPoint, customer.transform.position) <= L.customerRange);
         Assert.Equal(Table.instanceId, customer.diningTableId);
@@ -230,18 +230,10 @@ public class LoopTests
         Assert.DoesNotContain(TestGame.Pointers(), p => p.position == bin + Vector3.up);
     }
 
-    static void UnlockTable()
-    {
-        foreach (var unlock in new[] { TestGame.Find("UnlockTriggers/UnlockBBQ"), TestGame.Find("UnlockTriggers/UnlockTable1") })
-        {
-            TestGame.Stand(unlock, 2, () => !unlock.gameObject.activeSelf);
-        }
-    }
-
     // Table unlocked, the customers walked to their seats and ordered.
     static void Seat()
     {
-        UnlockTable();
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1");
         Assert.True(TestGame.RunUntil(() => FoodOrderMgr.instance.GetFoodOrders().Single().status == FoodOrderStatus.Running, 10));
     }
 

@@ -13,7 +13,7 @@ public class ProgressTests
     {
         TestGame.Start();
         TestGame.SetCoins(70);
-        Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
         var cart = TestGame.Level.foodProvider;
         var bbq = TestGame.Level.bbqs[0];
         var porter = TestGame.Find("Porter").GetComponent<ActorPorter>();
@@ -33,7 +33,7 @@ public class ProgressTests
     {
         TestGame.Start();
         TestGame.SetCoins(70);
-        Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1", "UnlockWorker");
         var order = FoodOrderMgr.instance.GetFoodOrders().Single();
         var waiter = TestGame.Find("Waiter").GetComponent<ActorWaiter>();
         var table = TestGame.Level.diningTables[0];
@@ -48,7 +48,7 @@ public class ProgressTests
     public void BbqCookSpeaksEveryFewSecondsOneTextWhileGrillingAnotherWhileIdle()
     {
         TestGame.Start();
-        Unlock("UnlockBBQ");
+        TestGame.Unlock("UnlockBBQ");
         var bbq = TestGame.Level.bbqs[0];
         TestGame.Run(2.9f);
         Assert.Null(Object.FindObjectOfType<WUGUIWordTips>());
@@ -68,10 +68,10 @@ public class ProgressTests
         TestGame.Start();
         TestGame.SetCoins(100);
         Assert.False(FoodUnlockData.instance.IsFoodUnlock(2));
-        Unlock("UnlockBBQ");
+        TestGame.Unlock("UnlockBBQ");
         Assert.True(TestGame.Find("BBQ").gameObject.activeSelf && FoodUnlockData.instance.IsFoodUnlock(2));
         Assert.Equal("10", Label(TestGame.Find("UnlockTriggers/UnlockTable1"), "Progress"));
-        Unlock("UnlockTable1");
+        TestGame.Unlock("UnlockTable1");
         Assert.Equal(4, Object.FindObjectOfType<ActorCustomer>().diningTableId);
         Assert.Equal(4, FoodOrderMgr.instance.GetFoodOrders().Single().diningTableInstanceId);
         Assert.Equal("50", Label(TestGame.Find("UnlockTriggers/UnlockWorker"), "Progress"));
@@ -81,7 +81,7 @@ public class ProgressTests
             .Select(path => TestGame.Find(path).gameObject.activeSelf);
         Assert.Equal(new[] { true, true, false, false, false, false, true }, shown);
         Assert.True(FoodUnlockData.instance.IsFoodUnlock(2));
-        Unlock("UnlockWorker");
+        TestGame.Unlock("UnlockWorker");
         Assert.True(TestGame.Find("Waiter").GetComponent<BehaviorTree>().isRunning && TestGame.Find("Porter").GetComponent<BehaviorTree>().isRunning);
     }
 
@@ -93,9 +93,9 @@ public class ProgressTests
         var up = TestGame.Find("UpgradeBBQ");
         var bbq = TestGame.Level.bbqs[0];
         var row = RefData.BuildingTable.BuildingsByKey(bbq.buildId);
-        Unlock("UnlockBBQ");
+        TestGame.Unlock("UnlockBBQ");
         Assert.False(up.gameObject.activeSelf);
-        Unlock("UnlockTable1");
+        TestGame.Unlock("UnlockTable1");
         Assert.Equal(("Lv0", "50"), (Label(up, "m_LvLabel"), Label(up, "Progress")));
         for (int lv = 1; lv <= row.CostLength; lv++)
         {
@@ -117,9 +117,9 @@ public class ProgressTests
         var up = TestGame.Find("UpgradeWaiter");
         var waiter = TestGame.Find("Waiter").GetComponent<ActorWaiter>();
         var row = RefData.ActorTable.ActorsByKey(waiter.actorId);
-        Unlock("UnlockBBQ", "UnlockTable1");
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1");
         Assert.False(up.gameObject.activeSelf);
-        Unlock("UnlockWorker");
+        TestGame.Unlock("UnlockWorker");
         Assert.True(up.gameObject.activeSelf);
         TestGame.Stand(up, 3);
         Assert.Equal((1, "Lv1"), (TestGame.Data.currentLevelData.GetActorData(waiter.instanceId).lv, Label(up, "m_LvLabel")));
@@ -132,7 +132,7 @@ public class ProgressTests
     {
         TestGame.Start();
         TestGame.SetCoins(1000);
-        Unlock("UnlockBBQ", "UnlockTable1");
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1");
         var up = TestGame.Find("UpgradePlayer");
         var row = RefData.ActorTable.ActorsByKey(1001);
         Assert.Equal(row.MoveSpeed / 100f, TestGame.Walk(1), 3);
@@ -183,7 +183,7 @@ public class ProgressTests
         TestGame.RunUntil(() => TestGame.Level.foodProvider.targetPile.currentNum >= 2, 20);
         TestGame.Stand(TestGame.Find("FoodProvider/TakePile"), 1);
         GuideStep(2);
-        Unlock("UnlockBBQ");
+        TestGame.Unlock("UnlockBBQ");
         GuideStep(3);
         var bbq = TestGame.Level.bbqs[0];
         TestGame.Stand(bbq.rawMatListener, 1);
@@ -191,7 +191,7 @@ public class ProgressTests
         TestGame.RunUntil(() => bbq.productPile.currentNum > 0, 10);
         TestGame.Stand(bbq.productsListener, 0.5f);
         GuideStep(5);
-        Unlock("UnlockTable1");
+        TestGame.Unlock("UnlockTable1");
         GuideStep(6);
         TestGame.RunUntil(() => FoodOrderMgr.instance.GetFoodOrders().Single().status == FoodOrderStatus.Running, 10);
         TestGame.Stand(TestGame.Level.diningTables[0], 0.5f);
@@ -224,14 +224,5 @@ public class ProgressTests
         TestGame.RunUntil(() => TestGame.Level.foodProvider.targetPile.currentNum == 4, 20);
         TestGame.Stand(TestGame.Find("FoodProvider/TakePile"), 1);
         TestGame.Stand(TestGame.Level.bbqs[0].rawMatListener, 1.5f);
-    }
-
-    static void Unlock(params string[] names)
-    {
-        foreach (var name in names)
-        {
-            var trigger = TestGame.Find("UnlockTriggers/" + name);
-            TestGame.Stand(trigger, 10, () => !trigger.gameObject.activeSelf);
-        }
     }
 }

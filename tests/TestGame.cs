@@ -71,6 +71,16 @@ public static class TestGame
         trigger.SendMessage("OnTriggerExit", collider);
     }
 
+    // The player stands at each named unlock trigger until it has opened.
+    public static void Unlock(params string[] names)
+    {
+        foreach (var name in names)
+        {
+            var trigger = Find("UnlockTriggers/" + name);
+            Stand(trigger, 10, () => !trigger.gameObject.activeSelf);
+        }
+    }
+
     // Drags the joystick for the given time and lets go; returns how far the player went.
     public static float Walk(float seconds)
     {

@@ -68,10 +68,7 @@ public class WorldTests
 
         // each unlock and upgrade trigger shows its tip while the player stands in its tips zone
         TestGame.SetCoins(20);
-        foreach (var unlock in new[] { TestGame.Find("UnlockTriggers/UnlockBBQ"), TestGame.Find("UnlockTriggers/UnlockTable1") })
-        {
-            TestGame.Stand(unlock, 2, () => !unlock.gameObject.activeSelf);
-        }
+        TestGame.Unlock("UnlockBBQ", "UnlockTable1");
         foreach (var trigger in new[] { "UnlockTriggers/UnlockWorker", "UpgradeBBQ", "UpgradePlayer", "NextLevel" }.Select(TestGame.Find))
         {
             trigger.Find("Tips").SendMessage("OnTriggerEnter", Scene.PlayerCollider);
