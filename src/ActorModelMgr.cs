@@ -43,7 +43,7 @@ public class ActorModel
         {
             var actor = RefData.ActorTable.ActorsByKey(id);
             maxLv = actor.CostLength;
-            upgradeNeedMoney = actor.Cost(lv);
+            upgradeNeedMoney = lv < maxLv ? actor.Cost(lv) : 0;
         }
     }
 

@@ -51,7 +51,7 @@ public class ActorWaiter : ActorBase, IPicker, IUnlock, IUpgrade
     public bool TakeOut()
     {
         
-        if (!targetOrder.IsComplete(mostNeedFood))
+        if (targetOrder.IsNeed(mostNeedFood))
         {
             if (pick.PutDown(mostNeedFood, out var item))
             {

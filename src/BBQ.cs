@@ -138,6 +138,11 @@ public class BBQ : Facility, IFillRawMatFoodFacility, IUpgrade
 
     void OnProductsTriggerStay(Collider other) // 会在碰撞时被自动调用
     {
+        if (!GameGlobal.IsPlayer(other.gameObject))
+        {
+            return;
+        }
+
         m_TriggerProductTimer += Time.deltaTime;
         while (m_TriggerProductTimer > triggerProductInterval)
         {

@@ -44,6 +44,8 @@ public class CoinMgr : Singleton<CoinMgr>
     public void RecycleAll()
     {
         m_Cache.pushBackAll();
+        playingCoins.Clear();
+        MsgSend.UnregisterMsg(MsgType.Update, Update);
     }
 
     internal void Explosion(int groupId, Vector3 explosionPosition, float radius)

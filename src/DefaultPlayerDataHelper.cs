@@ -33,8 +33,9 @@ public class DefaultPlayerDataHelper : PlayerDataHelperBase
                 return ParsePlayerData(bytes);
             }
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogWarning(e.Message);
             return new PlayerData();
         }
     }

@@ -43,7 +43,7 @@ public class FacilityModel
         {
             var building = RefData.BuildingTable.BuildingsByKey(id);
             maxLv = building.CostLength;
-            upgradeNeedMoney = building.Cost(lv);
+            upgradeNeedMoney = lv < maxLv ? building.Cost(lv) : 0;
         }
     }
 

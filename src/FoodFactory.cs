@@ -91,6 +91,11 @@ public class FoodFactory : MonoBehaviour, IFoodFacility
 
     void OnProductsTriggerStay(Collider other) // 会在碰撞时被自动调用
     {
+        if (!GameGlobal.IsPlayer(other.gameObject))
+        {
+            return;
+        }
+
         m_TriggerProductTimer += Time.deltaTime;
         while (m_TriggerProductTimer > triggerProductInterval)
         {

@@ -45,7 +45,7 @@ public class FoodOrder
     /// <returns></returns>
     public bool TryFill(int foodId)
     {
-        if (!IsComplete(foodId))
+        if (IsNeed(foodId))
         {
             currentFoodMap[foodId]++;
             currentFoodCount++;

@@ -34,8 +34,11 @@ public class Framework : MonoBehaviour
         {
             Debug.Log("RealNameVerified onSuc isAdult:" + isAdult);
             UIBase<GUIMonoLoading, GUIWndLoading>.instance.HideWnd();
-            GameInit();
-            GameStart();
+            if (GameGlobal.instance.levelMono == null) // 初始化成功时已经开始了游戏
+            {
+                GameInit();
+                GameStart();
+            }
         };
         LGAbsRealName.GlobalAntiAddictionCallback = (LGAntiAddictionResult result) =>
         {

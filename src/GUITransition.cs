@@ -208,6 +208,10 @@ public class GUITransition : MonoBehaviour
                 m_AnimationDuration = clip.length;
                 m_OnAnimationComplete = _aniDoneAction;
             }
+            else
+            {
+                _aniDoneAction?.Invoke();
+            }
         }
         else
         {

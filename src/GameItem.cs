@@ -51,6 +51,7 @@ public class GameItem
     public void Hide()
     {
         isShow = false;
+        m_Target = null;
         gameObject.SetActive(false);
     }
 

@@ -56,14 +56,14 @@ public class MoveTowards2D : NavMeshMovement
 
         if (navMeshAgent.pathPending)
         {
-            distance = GameUtils.Distance2D(transform.position, targetPosition.Value);
+            distance = GameUtils.Distance2D(transform.position, Target());
         }
         else
         {
             distance = navMeshAgent.remainingDistance;
             if (distance > 999)
             {
-                distance = GameUtils.Distance2D(transform.position, targetPosition.Value);
+                distance = GameUtils.Distance2D(transform.position, Target());
             }
         }
 

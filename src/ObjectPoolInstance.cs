@@ -25,7 +25,7 @@ internal static class ObjectPoolInstance<T> where T : new()
     }
     
     //声明一个对象池
-    private static ObjectPool<T> m_ObjectPool = new ObjectPool<T>(m_GetAction,m_ReleaseAction);
+    private static ObjectPool<T> m_ObjectPool = new ObjectPool<T>(t => m_GetAction?.Invoke(t), t => m_ReleaseAction?.Invoke(t));
 
     //暴露一个从对象池取一个对象的方法
     public static T Get()

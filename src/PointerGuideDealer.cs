@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PointerGuideDealer : IGuideDealer
@@ -10,7 +11,7 @@ public class PointerGuideDealer : IGuideDealer
     private int guideId;
     private int opNum;
     private int opSum;
-    private int m_PointId;
+    private List<int> m_PointIds = new List<int>();
 
     public void Enter(int guideId)
     {
@@ -23,7 +24,7 @@ public class PointerGuideDealer : IGuideDealer
                 var opObjPath = guideData.GuideStepParameters(i);
                 var opObjTrans = GameGlobal.instance.levelMono.transform.Find(opObjPath);
 
-                m_PointId = Singleton<GuidePointerMgr>.instance.PointAt(opObjTrans);
+                m_PointIds.Add(Singleton<GuidePointerMgr>.instance.PointAt(opObjTrans));
                 GameGlobal.instance.guideArrows.Guide(opObjTrans.position);
 
                 switch (guideData.PointObjType)
@@ -65,7 +66,8 @@ public class PointerGuideDealer : IGuideDealer
     public void Exit()
     {
         GameGlobal.instance.guideArrows.StopGuide();
-        Singleton<GuidePointerMgr>.instance.Recycle(m_PointId);
+        m_PointIds.ForEach(Singleton<GuidePointerMgr>.instance.Recycle);
+        m_PointIds.Clear();
     }
 
     private void OnOp()

@@ -21,7 +21,7 @@ public class RandomGet
             return null;
         }
 
-        if (range == 0)
+        if (range == 0 || range > array.Length)
         {
             range = array.Length;
         }

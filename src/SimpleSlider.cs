@@ -143,6 +143,7 @@ public class SimpleSlider : MonoBehaviour
                 }
                 else
                 {
+                    m_LoopCount = 0;
                     m_EndValue = animValue;
                 }
             }
@@ -273,7 +274,7 @@ public class SimpleSlider : MonoBehaviour
                 onAnimationValueChanged(value);
             }
 
-            if (Mathf.Approximately(value, m_EndValue))
+            if (Mathf.Approximately(value, Mathf.Max(m_EndValue, 0)))
             {
                 // Clearing the flag before the callback lets the callback arm a new animation.
                 m_AnimationPlay = false;

@@ -256,7 +256,7 @@ public static class UGUICommon
 
         var font = _label.font;
         var size = _label.fontSize;
-        font.RequestCharactersInTexture(_label.text, size, FontStyle.Normal);
+        font.RequestCharactersInTexture(_text, size, FontStyle.Normal);
 
         CharacterInfo cInfo;
         float width = 0;

@@ -29,7 +29,8 @@ public class UpgradePlayerTrigger : MonoBehaviour
 		int cost = 0;
 		int lv = Singleton<PlayerDataManager>.instance.PlayerData.lv;
 
-		cost = RefData.ActorTable.ActorsByKey(1001).Cost(lv) - Singleton<PlayerDataManager>.instance.PlayerData.upgradeCoins;
+		if (!Singleton<PlayerDataManager>.instance.PlayerData.ArrivedMaxLv())
+			cost = RefData.ActorTable.ActorsByKey(1001).Cost(lv) - Singleton<PlayerDataManager>.instance.PlayerData.upgradeCoins;
 		
 		m_CostLogic = new SimpleCostLogic();
 		m_CostLogic.Setup(cost);
@@ -71,7 +72,7 @@ public class UpgradePlayerTrigger : MonoBehaviour
 		int cost = 0;
 		bool maxLv = false;
 		maxLv = Singleton<PlayerDataManager>.instance.PlayerData.ArrivedMaxLv();
-		if (RefData.ActorTable.ContainsKey(1001))
+		if (!maxLv && RefData.ActorTable.ContainsKey(1001))
 		{
 			cost = RefData.ActorTable.ActorsByKey(1001).Cost(lv);
 		}

@@ -10,7 +10,7 @@ public class WGUIFoodOrder : WorldUIBase
         public TextMeshPro text;
     }
 
-    private WGUIFoodOrderItem itemTemplate;
+    [SerializeField] private WGUIFoodOrderItem itemTemplate;
 
     private List<WGUIFoodOrderItem> items;
 

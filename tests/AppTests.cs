@@ -99,6 +99,7 @@ public class AppTests
         Assert.Equal("20", GUIWndMain.instance.wnd.coinLabel.text);
         Assert.Equal(1, TestGame.Data.currentLevel);
         Assert.Empty(TestGame.Data.currentLevelData.unlockedTriggerMap);
+        Assert.Contains(TestGame.Log, l => l.StartsWith("Warning"));
     }
 
     [Fact]

@@ -59,6 +59,16 @@ public class CoreTests
         for (int i = 0; i < 6; i++) kept.Add(cache.popItem());
         kept.IntersectWith(used);
         Assert.Equal(5, kept.Count);
+
+        // an item recycled mid-flight by RecycleAll flies again when it is reused
+        var pile = new GameItemPile { piles = new[] { new GameObject("Pile").transform } };
+        var skewer = GameItemMgr.instance.GenItem(2);
+        pile.Join(skewer);
+        GameItemMgr.instance.RecycleAll();
+        Assert.Same(skewer, GameItemMgr.instance.GenItem(2));
+        pile.Join(skewer);
+        TestGame.Run(0.3f);
+        Assert.Same(pile.piles[0], skewer.transform.parent);
     }
 
     [Fact]
@@ -83,6 +93,7 @@ public class CoreTests
         }
         Assert.Equal(row.FoodNum(1), total);
         Assert.True(total > 0);
+        Assert.False(order.TryFill(4));
 
         level.customerBatch = row.CusNumLength + 1;
         var counts = new HashSet<int>();

@@ -96,6 +96,13 @@ public class LoopTests
         Assert.Equal(1, Bbq.productPile.currentNum);
         TestGame.Run(3);
         Assert.Equal(3, Bbq.productPile.currentNum);
+        var cat = Scene.Child(null, "Cat", typeof(BoxCollider)).GetComponent<Collider>();
+        for (int i = 0; i < 30; i++)
+        {
+            Bbq.productsListener.SendMessage("OnTriggerStay", cat);
+            TestGame.Run(TestGame.Frame);
+        }
+        Assert.Equal((3, 0), (Bbq.productPile.currentNum, P.GetSpecifyFoodCount(Skewer)));
         TestGame.Stand(Bbq.productsListener, 2);
         Assert.Equal(3, P.GetSpecifyFoodCount(Skewer));
         Assert.Equal(0, Bbq.productPile.currentNum);

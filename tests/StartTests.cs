@@ -13,6 +13,11 @@ public class StartTests
         Assert.Equal("20", GUIWndMain.instance.wnd.coinLabel.text);
         Assert.Contains(TestGame.Log, l => l.Contains("deviceID"));
         Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+        // the SDK's real-name success, after init already started the game, only hides the loading screen
+        var level = TestGame.Level;
+        ByteDance.Union.LGAbsRealName.GlobalRealNameSuccessCallback(true, null);
+        Assert.False(GUIWndLoading.instance.isShow);
+        Assert.Same(level, TestGame.Level);
 
         TestGame.SetCoins(57);
         Framework.instance.SendMessage("OnApplicationQuit");

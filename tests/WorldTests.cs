@@ -193,6 +193,16 @@ public class WorldTests
         TestGame.Run(6);
         Assert.False(go.activeSelf);
         Assert.Contains(TestGame.Log, l => l.StartsWith("Error: 过渡时间过长"));
+
+        // with its show clip alone, the transition hides at once
+        var one = new GameObject("OneClip", typeof(Animation));
+        one.GetComponent<Animation>().AddClip(new AnimationClip { length = 0.5f }, "In");
+        one.AddComponent<GUITransition>();
+        bool hidden = false;
+        GUITransition.showWnd();
+        TestGame.Run(0.6f);
+        GUITransition.hideWnd(() => hidden = true);
+        Assert.True(hidden && !one.activeSelf);
     }
 
     [Fact]
@@ -215,6 +225,18 @@ public class WorldTests
         Assert.Equal(2, loops);
         Assert.Equal(90, fill.sizeDelta.x, 3);
         Assert.Equal(duration, Time.time - start, 1);
+        // stopped mid-loop, a small delta plays no stale loop; a delta below zero ends at zero
+        slider.animationValue = 2.5f;
+        TestGame.Run(0.1f);
+        slider.StopAnim();
+        (loops, done) = (0, false);
+        slider.animationDeltaValue = 0.1f;
+        Assert.True(TestGame.RunUntil(() => done, 3));
+        Assert.Equal((0, 135f), (loops, fill.sizeDelta.x));
+        done = false;
+        slider.animationDeltaValue = -0.9f;
+        Assert.True(TestGame.RunUntil(() => done, 3));
+        Assert.Equal(0, fill.sizeDelta.x, 3);
 
         var stars = new GameObject("Stars");
         stars.SetActive(false);
@@ -329,6 +351,15 @@ public class WorldTests
         TestGame.Run(2.5f);
         Assert.All(dropped, c => Assert.False(c.activeSelf));
         Assert.All(dropped, c => Assert.True(Vector3.Distance(TestGame.Player.transform.position, c.transform.position) < 0.01f));
+        // coins recycled all at once mid-flight and dropped again stay where they were dropped
+        Input.PressKey(KeyCode.Space);
+        TestGame.Run(TestGame.Frame);
+        Input.PressKey(KeyCode.Return);
+        TestGame.Run(0.5f);
+        CoinMgr.instance.RecycleAll();
+        Input.PressKey(KeyCode.Space);
+        TestGame.Run(2.5f);
+        Assert.All(dropped, c => Assert.True(c.activeSelf && c.transform.position.x == 3));
     }
 
     public class Rows : CycledScrollView_Csharp<Text, Row> { }

@@ -34,7 +34,7 @@ namespace RefData
             GeneralTable.Instance = root.General;
         }
 
-        // 数组列越界时返回默认值 (如满级后读取 Cost(maxLv))
+        // 数组列越界时返回默认值
         internal static T At<T>(T[] list, int j)
         {
             return (uint)j < (uint)list.Length ? list[j] : default;

@@ -222,6 +222,10 @@ namespace ByteDance.Union
 
         public void ShowRewardAd(Action watchSuc)
         {
+            if (isLoadingAd)
+            {
+                return;
+            }
             m_WatchSuc = watchSuc;
             if (_lgAbsRewardVideoAd == null)
             {
