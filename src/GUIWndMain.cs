@@ -13,7 +13,7 @@ public class GUIWndMain : UIBase<GUIMonoMain, GUIWndMain>
     {
         MsgSend.UnregisterMsg(MsgType.OnCoinChange, OnCoinChange);
         MsgSend.UnregisterMsg(MsgType.OnLevelExit, OnLevelExit);
-
+        MsgSend.UnregisterMsg(MsgType.OnPerSecond, OnPerSecond);
     }
 
     protected override void OnInitWnd()
@@ -43,6 +43,7 @@ public class GUIWndMain : UIBase<GUIMonoMain, GUIWndMain>
     {
         MsgSend.RegisterMsg(MsgType.OnCoinChange, OnCoinChange);
         MsgSend.RegisterMsg(MsgType.OnLevelExit, OnLevelExit);
+        if (wnd.buffGo != null && wnd.buffGo.activeSelf) MsgSend.RegisterMsg(MsgType.OnPerSecond, OnPerSecond);
 
         RefreshCoin();
     }

@@ -101,7 +101,7 @@ public class GameItem
             Debug.LogErrorFormat("不能为null");
             return;
         }
-        if (m_Target == null)
+        if (m_Target != wasteTarget)
         {
             Singleton<GameItemMgr>.instance.AddItem2UpdateWaste(this);
         }

@@ -84,6 +84,7 @@ public class GameItemMgr : Singleton<GameItemMgr>
             MsgSend.RegisterMsg(MsgType.Update,UpdateWaste);
         }
 
+        m_ItemsOfUpdate.Remove(item);
         m_ItemsOfUpdateWaste.Add(item);
     }
 

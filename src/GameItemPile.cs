@@ -133,5 +133,6 @@ public class GameItemPile
             itemsArray[i].Recycle();
         }
         itemsArray.Clear();
+        RefreshProgressLabel();
     }
 }

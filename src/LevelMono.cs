@@ -172,6 +172,7 @@ public class LevelMono : MonoBehaviour {
             int instanceId = juice.instanceId;
             if (!nodeMap.ContainsKey(instanceId))
             {
+                AddFoodFacilityCount();
                 FoodUnlockData.instance.UnlockFoodByBuild(instanceId);
                 juice.Initialize();
                 juice.Enable();

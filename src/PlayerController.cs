@@ -222,7 +222,7 @@ public class PlayerController : MonoBehaviour, IPicker
             }
         }
 
-        var finalOffset = 1 - (Mathf.Abs(offsetAngle) / (float)(predictAngle - 10));
+        var finalOffset = Mathf.Max(0, 1 - (Mathf.Abs(offsetAngle) / (float)(predictAngle - 10)));
         targetVelocity *= finalOffset;
 
         return targetVelocity;

@@ -80,9 +80,9 @@ public class ResEffectMonoMgr : Singleton<ResEffectMonoMgr>
         }
 
         var mono = cache?.popItem();
-        mono.resId = resId;
         if (mono != null)
         {
+            mono.resId = resId;
             mono.gameObject.SetActive(true);
         }
         return mono;

@@ -19,7 +19,7 @@ public class ResEffectTest : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Space))
         {
             ResEffectItem obj = Singleton<ResEffectMonoMgr>.instance.CreateEffectMono2Cast(resId, root.position, root.rotation, target.position);
-            obj.PlayCast(target.position);
+            obj?.PlayCast(target.position);
         }
     }
 }

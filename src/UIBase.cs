@@ -94,6 +94,7 @@ where TUIWnd : class, IUIWndBase
             if (m_Wnd == null)
             {
                 Debug.LogErrorFormat("不存在id[{0}]的数据", uiAssetPath);
+                GameObject.Destroy(uiGo);
                 return;
             }
             m_IsLoaded = true;
@@ -162,6 +163,7 @@ where TUIWnd : class, IUIWndBase
         if (!m_IsLoaded)
         {
             Load();
+            if (!m_IsLoaded) return;
         }
         m_IsShow = true;
         m_Wnd.gameObject.SetActive(true);

@@ -92,6 +92,8 @@ public class UpgradePlayerTrigger : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
+		if (!GameGlobal.IsPlayer(other.gameObject))
+			return;
 		m_CanTrigger = true;
 		m_TimeLocker.Reset();
 		PlayInteractionTween(true);
@@ -137,6 +139,8 @@ public class UpgradePlayerTrigger : MonoBehaviour
     public void OnTipsTriggerExit(Collider other)
     {
         if (!GameGlobal.IsPlayer(other.gameObject))
+            return;
+        if (m_UITips == null)
             return;
         m_UITips.Hide();
         WorldUGUIMgrBase<WUGUIWordTips, WUGUIWordTipsMgr>.instance.Recycle(m_UITips);

@@ -97,6 +97,7 @@ public class UpgradeTrigger : MonoBehaviour
     }
 
     void OnTriggerEnter(Collider other) {
+        if (!GameGlobal.IsPlayer(other.gameObject)) return;
         m_CanTrigger = true;
         m_TimeLocker.Reset();
         PlayInteractionTween(true);
