@@ -24,8 +24,8 @@ public class ActorPorter : ActorBase, IPicker, IUnlock, IUpgrade
 
     public override void Enable()
     {
-        var actionData = Singleton<PlayerDataManager>.instance.PlayerData.currentLevelData.GetActorData(instanceId);
-        LoadInfo(actionData.lv);
+        var actorData = Singleton<PlayerDataManager>.instance.PlayerData.currentLevelData.GetActorData(instanceId);
+        LoadInfo(actorData.lv);
 
         m_Tree.EnableBehavior();
     }

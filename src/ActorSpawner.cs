@@ -11,8 +11,8 @@ public class ActorSpawner : MonoBehaviour
 
     public void Spawn()
     {
-        var obj = Singleton<ActorMgr>.instance.CreateActor(actorId);
-        obj.transform.position = transform.position;
-        obj.transform.rotation = transform.rotation;
+        var actor = Singleton<ActorMgr>.instance.CreateActor(actorId);
+        actor.transform.position = transform.position;
+        actor.transform.rotation = transform.rotation;
     }
 }

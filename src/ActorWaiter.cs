@@ -27,8 +27,8 @@ public class ActorWaiter : ActorBase, IPicker, IUnlock, IUpgrade
 
     public override void Enable()
     {
-        var actionData = Singleton<PlayerDataManager>.instance.PlayerData.currentLevelData.GetActorData(instanceId);
-        LoadInfo(actionData.lv);
+        var actorData = Singleton<PlayerDataManager>.instance.PlayerData.currentLevelData.GetActorData(instanceId);
+        LoadInfo(actorData.lv);
         //  启动行为树
         m_Tree.EnableBehavior();
     }
