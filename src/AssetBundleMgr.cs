@@ -37,8 +37,8 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 			AssetBundleAssetInfo assetBundleAssetInfo = m_Res2AbMap[assetResPath];
 			if (m_AssetBundleCache.ContainsKey(assetBundleAssetInfo.assetbundleName))
 			{
-				T val = m_AssetBundleCache[assetBundleAssetInfo.assetbundleName].LoadAsset<T>(assetBundleAssetInfo.assetName);
-				onLoaded?.Invoke(val);
+				T asset = m_AssetBundleCache[assetBundleAssetInfo.assetbundleName].LoadAsset<T>(assetBundleAssetInfo.assetName);
+				onLoaded?.Invoke(asset);
 			}
 			else
 			{
@@ -56,13 +56,13 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 		LoadDependencies(abName);
 		AssetBundle assetBundle = AssetBundle.LoadFromFile(PathUtils.ABRootDir + abName);
 		// If the bundle file cannot be opened, onLoaded is not called.
-		if (!(assetBundle == null))
+		if (assetBundle != null)
 		{
 			// Add throws when abName is already cached. The path-based overload checks the cache
 			// before calling here.
 			m_AssetBundleCache.Add(abName, assetBundle);
-			T val = assetBundle.LoadAsset<T>(assetName);
-			onLoaded?.Invoke(val);
+			T asset = assetBundle.LoadAsset<T>(assetName);
+			onLoaded?.Invoke(asset);
 		}
 	}
 
@@ -73,13 +73,13 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 		{
 			for (int i = 0; i < allDependencies.Length; i++)
 			{
-				string text = allDependencies[i];
-				if (!m_AssetBundleCache.ContainsKey(text))
+				string dependency = allDependencies[i];
+				if (!m_AssetBundleCache.ContainsKey(dependency))
 				{
 					// Opens and caches each dependency not yet cached, then recurses into it, asking
 					// the manifest again for each one.
-					m_AssetBundleCache.Add(text, AssetBundle.LoadFromFile(PathUtils.ABRootDir + text));
-					LoadDependencies(text);
+					m_AssetBundleCache.Add(dependency, AssetBundle.LoadFromFile(PathUtils.ABRootDir + dependency));
+					LoadDependencies(dependency);
 				}
 			}
 		}
@@ -87,11 +87,11 @@ public class AssetBundleMgr : Singleton<AssetBundleMgr>
 
 	private void LogRes2ABInfo()
 	{
-		string text = string.Empty;
+		string info = string.Empty;
 		foreach (KeyValuePair<string, AssetBundleAssetInfo> item in m_Res2AbMap)
 		{
-			text += $"res:[{item.Key}] -> abName:[{item.Value.assetbundleName}] assetName:[{item.Value.assetName}]\n";
+			info += $"res:[{item.Key}] -> abName:[{item.Value.assetbundleName}] assetName:[{item.Value.assetName}]\n";
 		}
-		Debug.Log(text);
+		Debug.Log(info);
 	}
 }
