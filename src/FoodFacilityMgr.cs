@@ -11,18 +11,18 @@ public class FoodFacilityMgr : Singleton<FoodFacilityMgr>
     /// </summary>
     private Dictionary<int, IFillRawMatFoodFacility> map = new Dictionary<int, IFillRawMatFoodFacility>();
 
-    public void Setup(params IFillRawMatFoodFacility[] tables)
+    public void Setup(params IFillRawMatFoodFacility[] facilities)
     {
-        for (int i = 0; i < tables.Length; i++)
+        for (int i = 0; i < facilities.Length; i++)
         {
-            var tbl = tables[i];
-            Add(tbl);
+            var facility = facilities[i];
+            Add(facility);
         }
     }
 
-    public void Add(IFillRawMatFoodFacility table)
+    public void Add(IFillRawMatFoodFacility facility)
     {
-        map.Add(table.buildInstanceId, table);
+        map.Add(facility.buildInstanceId, facility);
     }
 
     public IFillRawMatFoodFacility Get(int instanceId)
@@ -45,14 +45,14 @@ public class FoodFacilityMgr : Singleton<FoodFacilityMgr>
     {
         int maxFill = 0;
         facility = null;
-        foreach (var tbl in map.Values)
+        foreach (var candidate in map.Values)
         {
-            if (tbl.IsValid())
+            if (candidate.IsValid())
             {
-                if (tbl.needFillCount > maxFill)
+                if (candidate.needFillCount > maxFill)
                 {
-                    maxFill = tbl.needFillCount;
-                    facility = tbl;
+                    maxFill = candidate.needFillCount;
+                    facility = candidate;
                 }
             }
         }
