@@ -63,13 +63,13 @@ public class FoodOrderMgr : Singleton<FoodOrderMgr>
         var result = DictionaryPool<int, int>.Get();
         for (int i = 0; i < m_List.Count; i++)
         {
-            FoodOrder ar = m_List[i];
-            var temp = ListPool<ItemCountInfo>.Get();
-            ar.GetRestOrder(temp);
+            FoodOrder order = m_List[i];
+            var restOrder = ListPool<ItemCountInfo>.Get();
+            order.GetRestOrder(restOrder);
             //统计食物的id的总需求数量
-            for (int j = 0; j < temp.Count; j++)
+            for (int j = 0; j < restOrder.Count; j++)
             {
-                var itemInfo = temp[j];
+                var itemInfo = restOrder[j];
                 if (result.ContainsKey(itemInfo.itemId))
                 {
                     result[itemInfo.itemId] += itemInfo.itemNum;
@@ -79,7 +79,7 @@ public class FoodOrderMgr : Singleton<FoodOrderMgr>
                     result.Add(itemInfo.itemId, itemInfo.itemNum);
                 }
             }
-            ListPool<ItemCountInfo>.Release(temp);
+            ListPool<ItemCountInfo>.Release(restOrder);
         }
 
         //从中先找到出最需要的食物
