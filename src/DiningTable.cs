@@ -205,8 +205,8 @@ public class DiningTable : BaseObjectInGame, IFacility
                 break;
             }
         }
-        int num = index != -1 ? RefData.GeneralTable.Instance.CoinGainNum(index).Value.ItemNum : 10;
-        coinGroupId = Singleton<CoinMgr>.instance.Create(transform.position + Vector3.up, num);
+        int coinCount = index != -1 ? RefData.GeneralTable.Instance.CoinGainNum(index).Value.ItemNum : 10;
+        coinGroupId = Singleton<CoinMgr>.instance.Create(transform.position + Vector3.up, coinCount);
         haveCoin = true;
 
         customers.Clear();
