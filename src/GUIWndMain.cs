@@ -60,8 +60,7 @@ public class GUIWndMain : UIBase<GUIMonoMain, GUIWndMain>
 
     public void RefreshCoin()
     {
-        var num = Singleton<PlayerDataManager>.instance.PlayerData.coins;
-        UGUICommon.setLabelText(wnd.coinLabel, num);
+        UGUICommon.setLabelText(wnd.coinLabel, Singleton<PlayerDataManager>.instance.PlayerData.coins);
     }
 
     public void RefreshPick(PickerCore pick)
