@@ -131,10 +131,10 @@ public class LevelMono : MonoBehaviour {
             // 如果可解锁，看看是否进入了下一轮的解锁序列了
             // 如果下一轮解锁序列node.value已进入，那么当前trigger可以隐藏了
             // 否则显示
-            bool ifPrenodeunlockedby钥匙 = PlayerDataManager.instance.PlayerData.IsTriggerUnlock(node.pre);
+            bool ifPrenodeunlocked = PlayerDataManager.instance.PlayerData.IsTriggerUnlock(node.pre);
             bool ifValuenodeunlocked = PlayerDataManager.instance.PlayerData.IsTriggerUnlock(node.value);
 
-            if (ifPrenodeunlockedby钥匙) {
+            if (ifPrenodeunlocked) {
                 if (ifValuenodeunlocked)
                     unlockTrigger.Hide();
                 else
