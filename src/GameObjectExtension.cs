@@ -7,11 +7,11 @@ public static class GameObjectExtension
 {
 	public static T GetOrAddComponent<T>(this GameObject g) where T : Component
 	{
-		T val = g.GetComponent<T>();
-		if (!val)
+		T component = g.GetComponent<T>();
+		if (!component)
 		{
-			val = g.AddComponent<T>();
+			component = g.AddComponent<T>();
 		}
-		return val;
+		return component;
 	}
 }

@@ -86,8 +86,8 @@ public static class Logs
 		}
 		// Captures the stack at this call, so the trace points at the place the warning was
 		// raised.
-		string str2 = StackTraceUtility.ExtractStackTrace();
-		logger.Log(str, str2, LogType.Warning);
+		string stackTrace = StackTraceUtility.ExtractStackTrace();
+		logger.Log(str, stackTrace, LogType.Warning);
 	}
 
 	[Conditional("DEBUGLOG")]
@@ -127,8 +127,8 @@ public static class Logs
 		{
 			return;
 		}
-		string str2 = StackTraceUtility.ExtractStackTrace();
-		logger.Log(str, str2, LogType.Error);
+		string stackTrace = StackTraceUtility.ExtractStackTrace();
+		logger.Log(str, stackTrace, LogType.Error);
 	}
 
 	[Conditional("DEBUGLOG")]
