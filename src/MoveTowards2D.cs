@@ -23,12 +23,12 @@ public class MoveTowards2D : NavMeshMovement
     [Tooltip("If target is null then use the target position")]
     public SharedVector3 targetPosition;
 
-    private AnimationMotor customer = null;
+    private AnimationMotor motor = null;
 
     public override void OnAwake()
     {
         base.OnAwake();
-        customer = gameObject.GetComponentInChildren<AnimationMotor>();
+        motor = gameObject.GetComponentInChildren<AnimationMotor>();
     }
 
     public override void OnStart()
@@ -45,7 +45,7 @@ public class MoveTowards2D : NavMeshMovement
             return TaskStatus.Success;
         }
 
-        customer?.PlayAnimation(customer.run);
+        motor?.PlayAnimation(motor.run);
 
         return TaskStatus.Running;
     }
@@ -83,6 +83,6 @@ public class MoveTowards2D : NavMeshMovement
     public override void OnEnd()
     {
         base.OnEnd();
-        customer?.PlayAnimation(customer.idle);
+        motor?.PlayAnimation(motor.idle);
     }
 }
