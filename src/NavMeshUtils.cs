@@ -9,16 +9,16 @@ public static class NavMeshUtils
 {
 	public static bool CalculatePath(Vector3 position, Vector3 targetPoint, NavMeshPath path)
 	{
-		NavMeshHit hit;
-		if (!NavMesh.SamplePosition(targetPoint, out hit, 100f, NavMesh.AllAreas))
+		NavMeshHit targetHit;
+		if (!NavMesh.SamplePosition(targetPoint, out targetHit, 100f, NavMesh.AllAreas))
 		{
 			return false;
 		}
-		NavMeshHit hit2;
-		if (!NavMesh.SamplePosition(position, out hit2, 100f, NavMesh.AllAreas))
+		NavMeshHit startHit;
+		if (!NavMesh.SamplePosition(position, out startHit, 100f, NavMesh.AllAreas))
 		{
 			return false;
 		}
-		return NavMesh.CalculatePath(hit2.position, hit.position, NavMesh.AllAreas, path);
+		return NavMesh.CalculatePath(startHit.position, targetHit.position, NavMesh.AllAreas, path);
 	}
 }
