@@ -15,49 +15,47 @@ public static class RectTransformExtension
 		}
 		Transform root = rectTransform.root;
 		root.GetComponent<Canvas>();
-		RectTransform[] array = new RectTransform[rectTransform.childCount];
-		int num = 0;
+		RectTransform[] children = new RectTransform[rectTransform.childCount];
+		int movedCount = 0;
 		// Children are moved out first so that changing this rect's offsets cannot move or stretch
 		// them. SetParent keeps their world positions, and they are reattached in their original
 		// order.
 		while (rectTransform.childCount > 0)
 		{
-			RectTransform component = rectTransform.GetChild(0).GetComponent<RectTransform>();
-			component.SetParent(root);
-			array[num++] = component;
+			RectTransform child = rectTransform.GetChild(0).GetComponent<RectTransform>();
+			child.SetParent(root);
+			children[movedCount++] = child;
 		}
-		Vector3[] array2 = new Vector3[4];
-		if (array.Length != 0)
+		Vector3[] corners = new Vector3[4];
+		if (children.Length != 0)
 		{
-			Vector3 vector = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-			Vector3 vector2 = new Vector3(float.MinValue, float.MinValue, float.MinValue);
-			for (int i = 0; i < array.Length; i++)
+			Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+			Vector3 max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
+			for (int i = 0; i < children.Length; i++)
 			{
-				array[i].GetWorldCorners(array2);
+				children[i].GetWorldCorners(corners);
 				for (int j = 0; j < 4; j++)
 				{
-					Vector3 point = array2[j];
-					vector = Vector3.Min(point, vector);
-					vector2 = Vector3.Max(point, vector2);
+					Vector3 point = corners[j];
+					min = Vector3.Min(point, min);
+					max = Vector3.Max(point, max);
 				}
 			}
-			Vector2 vector3 = rectTransform.ParentSize();
-			RectTransform rectTransform2 = (RectTransform)rectTransform.parent;
-			vector = rectTransform2.worldToLocalMatrix.MultiplyPoint3x4(vector);
-			vector2 = rectTransform2.worldToLocalMatrix.MultiplyPoint3x4(vector2);
+			Vector2 parentSize = rectTransform.ParentSize();
+			RectTransform parent = (RectTransform)rectTransform.parent;
+			min = parent.worldToLocalMatrix.MultiplyPoint3x4(min);
+			max = parent.worldToLocalMatrix.MultiplyPoint3x4(max);
 			// Anchor corners in the parent's local space, measured from its pivot. With parent
 			// size (200,100), pivot (0.5,0.5) and anchorMin (0,0), this gives (-100,-50); a
 			// children box starting at (-80,-40) then yields offsetMin (20,10). The z value is
 			// dropped.
-			Vector2 vector4 = rectTransform.anchorMin * vector3 - vector3 * rectTransform2.pivot;
-			Vector2 vector5 = rectTransform.anchorMax * vector3 - vector3 * rectTransform2.pivot;
-			Vector2 vector6 = (Vector2)vector - vector4;
-			Vector2 vector7 = (Vector2)vector2 - vector5;
-			rectTransform.offsetMax = vector7;
-			rectTransform.offsetMin = vector6;
-			for (int k = 0; k < array.Length; k++)
+			Vector2 anchorMinPosition = rectTransform.anchorMin * parentSize - parentSize * parent.pivot;
+			Vector2 anchorMaxPosition = rectTransform.anchorMax * parentSize - parentSize * parent.pivot;
+			rectTransform.offsetMax = (Vector2)max - anchorMaxPosition;
+			rectTransform.offsetMin = (Vector2)min - anchorMinPosition;
+			for (int k = 0; k < children.Length; k++)
 			{
-				array[k].SetParent(rectTransform);
+				children[k].SetParent(rectTransform);
 			}
 		}
 	}
