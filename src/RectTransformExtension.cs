@@ -62,7 +62,7 @@ public static class RectTransformExtension
 
 	public static Vector2 ParentSize(this RectTransform rectTransform)
 	{
-		if ((bool)rectTransform.parent)
+		if (rectTransform.parent)
 		{
 			return ((RectTransform)rectTransform.parent).rect.size;
 		}
