@@ -18,8 +18,8 @@ public class ResEffectTest : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            ResEffectItem obj = Singleton<ResEffectMonoMgr>.instance.CreateEffectMono2Cast(resId, root.position, root.rotation, target.position);
-            obj?.PlayCast(target.position);
+            ResEffectItem effect = Singleton<ResEffectMonoMgr>.instance.CreateEffectMono2Cast(resId, root.position, root.rotation, target.position);
+            effect?.PlayCast(target.position);
         }
     }
 }
