@@ -138,8 +138,8 @@ public class PlayerController : MonoBehaviour, IPicker
     /// </summary>
     public bool IsPlayerCanMove(Vector3 moveVelocity)
     {
-        Vector3 t = moveVelocity * Time.deltaTime * 0.1f;
-        Vector3 origin = transform.position + moveVelocity.normalized * m_PlayerRadius + t;
+        Vector3 lookAhead = moveVelocity * Time.deltaTime * 0.1f;
+        Vector3 origin = transform.position + moveVelocity.normalized * m_PlayerRadius + lookAhead;
 
         origin.y += 2;
         RaycastHit hit;
