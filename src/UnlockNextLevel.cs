@@ -25,7 +25,7 @@ public class UnlockNextLevel : BaseObjectInGame
     string m_Tips = "fku";
     WUGUIWordTips m_UITips;
     SimpleCostLogic m_CostLogic;
-	int flag;
+	int m_ArrivedCount;
 	public void Initialize()
 	{
 		m_CostLogic = new SimpleCostLogic();
@@ -58,45 +58,45 @@ public class UnlockNextLevel : BaseObjectInGame
 		if (car)
 		{
 			MonoSingleton<GameGlobal>.instance.player.m_Joystick.gameObject.SetActive(false);
-			flag = 0;
+			m_ArrivedCount = 0;
 			car.Call(()=>{
-				++flag;
-				if (flag == 2)
+				++m_ArrivedCount;
+				if (m_ArrivedCount == 2)
 				{
 					player.gameObject.SetActive(false);
 					UIBase<GUIMonoCangratulation, GUIWndCangratulation>.instance.HideWnd();
 
 					car.GetOn(()=>{
 						//男主离开
-						int leap;
-						if (Singleton<PlayerDataManager>.instance.PlayerData.NextLevel(out leap))
-						MonoSingleton<GameGlobal>.instance.EnterLevel(leap);
+						int nextLevel;
+						if (Singleton<PlayerDataManager>.instance.PlayerData.NextLevel(out nextLevel))
+						MonoSingleton<GameGlobal>.instance.EnterLevel(nextLevel);
 					});
 				}
 			});
 
 			player.AutoMove(car.boardingLocation, ()=>{
 				car.ArrivedBoardingLocation();
-				++flag;
-				if (flag == 2)
+				++m_ArrivedCount;
+				if (m_ArrivedCount == 2)
 				{
 					player.gameObject.SetActive(false);
 					UIBase<GUIMonoCangratulation, GUIWndCangratulation>.instance.HideWnd();
 
 					car.GetOn(()=>{
 						//男主离开
-						int leap;
-						if (Singleton<PlayerDataManager>.instance.PlayerData.NextLevel(out leap))
-						MonoSingleton<GameGlobal>.instance.EnterLevel(leap);
+						int nextLevel;
+						if (Singleton<PlayerDataManager>.instance.PlayerData.NextLevel(out nextLevel))
+						MonoSingleton<GameGlobal>.instance.EnterLevel(nextLevel);
 					});
 				}
 			});
 		}
 		else
 		{
-			int leap;
-			if (Singleton<PlayerDataManager>.instance.PlayerData.NextLevel(out leap))
-			MonoSingleton<GameGlobal>.instance.EnterLevel(leap);
+			int nextLevel;
+			if (Singleton<PlayerDataManager>.instance.PlayerData.NextLevel(out nextLevel))
+			MonoSingleton<GameGlobal>.instance.EnterLevel(nextLevel);
 			UIBase<GUIMonoCangratulation, GUIWndCangratulation>.instance.HideWnd();
 		}
 
