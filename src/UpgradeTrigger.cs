@@ -56,7 +56,7 @@ public class UpgradeTrigger : MonoBehaviour
         } else if (type == GameObjectType.FoodFacility) {
             PlayerDataManager.instance.PlayerData.currentLevelData.Cost4UpgradeFacility(upgradeInstanceId, cost);
         }
-        ResEffectMonoMgr.instance.CreateEffectMono2Cast(5, transform.position, transform.rotation, transform.position);
+        ResEffectMonoMgr.instance.CreateEffectMono2Cast(SingleEffectType.UnlockCast, transform.position, transform.rotation, transform.position);
         UGUICommon.setLabelTextPro(m_ProgressLabel, m_CostLogic.rest);
         AudioMgr.instance.PlaySound(4);
     }
