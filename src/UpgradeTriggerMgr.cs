@@ -3,15 +3,15 @@ using UnityEngine;
 
 public class UpgradeTriggerMgr : Singleton<UpgradeTriggerMgr>
 {
-    public void Setup(params UpgradeTrigger[] tables) {
-        for (int i = 0; i < tables.Length; i++)
+    public void Setup(params UpgradeTrigger[] triggers) {
+        for (int i = 0; i < triggers.Length; i++)
         {
-            UpgradeTrigger table = tables[i];
-            Add(table);
+            UpgradeTrigger trigger = triggers[i];
+            Add(trigger);
         }
     }
-    public void Add(UpgradeTrigger table) {
-        m_Map.Add(table.upgradeInstanceId, table);
+    public void Add(UpgradeTrigger trigger) {
+        m_Map.Add(trigger.upgradeInstanceId, trigger);
     }
     public UpgradeTrigger Get(int instanceId) {
         if (!m_Map.ContainsKey(instanceId)) {
