@@ -29,8 +29,7 @@ public class WGUIFoodOrder : WorldUIBase
     {
         while (info.Count > items.Count)
         {
-            WGUIFoodOrderItem gO = GenItem();
-            items.Add(gO);
+            items.Add(GenItem());
         }
 
         while (info.Count < items.Count) RecycleItem();
