@@ -109,8 +109,7 @@ public static class TimeHelper
 
     public static DateTime GetCurrentServerDateTime()
     {
-        var _int = GetCurrentServerTime();
-        return ConvertIntDateTime_Seconds(_int);
+        return ConvertIntDateTime_Seconds(GetCurrentServerTime());
     }
 
     /// <summary>
