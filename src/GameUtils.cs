@@ -24,9 +24,9 @@ public static class GameUtils
     public static bool ScreenPointToWorldPointInRectangle(this Vector3 _worldPos,Camera worldCam, Camera uiCam,out Vector3 worldPoint)
     {
         worldPoint = Vector2.zero;
-        var uGuiCanvasScreenPointInWorld = worldCam.WorldToScreenPoint(_worldPos);
+        var screenPoint = worldCam.WorldToScreenPoint(_worldPos);
         
-        var _Ray = uiCam.ScreenPointToRay(uGuiCanvasScreenPointInWorld);
+        var _Ray = uiCam.ScreenPointToRay(screenPoint);
         var plane = new Plane(Vector3.back, Vector3.forward * 100f);
         if (plane.Raycast(_Ray, out var _EnterDistance))
         {

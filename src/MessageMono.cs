@@ -8,7 +8,7 @@ public class MessageMono : MonoBehaviour
 {
 	private void Awake()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	private void Update()

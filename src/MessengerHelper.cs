@@ -7,7 +7,7 @@ public sealed class MessengerHelper : MonoBehaviour
 {
 	private void Awake()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public void OnLevelWasLoaded()

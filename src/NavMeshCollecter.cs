@@ -52,10 +52,10 @@ public class NavMeshCollecter
 			MeshFilter meshFilter = s_Meshes[i];
 			// Unity's null check also skips filters and meshes that were destroyed but never
 			// removed from the list.
-			if (!(meshFilter == null))
+			if (meshFilter != null)
 			{
 				Mesh sharedMesh = meshFilter.sharedMesh;
-				if (!(sharedMesh == null))
+				if (sharedMesh != null)
 				{
 					NavMeshBuildSource item = default(NavMeshBuildSource);
 					item.shape = NavMeshBuildSourceShape.Mesh;
